@@ -159,9 +159,9 @@ namespace InteractiveFiction.UI.ViewModels
 
         private void AddScriptLine(StoryEvent storyEvent)
         {
-            // CraftLine results are never added to the script, so they are neither shown nor
-            // voiced.
-            if (storyEvent._verb != Verb.CraftLine)
+            // The player's own Wait has no line, so it is never added to the script, neither
+            // shown nor voiced.
+            if (storyEvent._verb != Verb.Wait)
             {
                 // A line is flagged true when it starts the script or its subject differs from the
                 // previous line's, e.g. two lines in a row by the same subject give true then

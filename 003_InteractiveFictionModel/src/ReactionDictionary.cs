@@ -118,6 +118,13 @@ namespace InteractiveFiction.Model
                     if (!perceiver.EventHistory.ContainsKey(storyEvent._indirectObjectEvent))
                         perceiver.ThinkAboutEvent(storyEvent._indirectObjectEvent);
                     return result;
+                case Verb.AskAboutEvent:
+                    result = new EventReaction(perceiver, storyEvent, 0);
+                    // A question tells of its event as a narration does, so the asked event is
+                    // judged first when the onlooker has not yet heard of it.
+                    if (!perceiver.EventHistory.ContainsKey(storyEvent._indirectObjectEvent))
+                        perceiver.ThinkAboutEvent(storyEvent._indirectObjectEvent);
+                    return result;
                 case Verb.ExpressAngerWithEvent:
                     import = 0.5;
                     result = new EventReaction(perceiver, storyEvent, import);
@@ -208,7 +215,6 @@ namespace InteractiveFiction.Model
                 case Verb.ExpressFactAboutPerson:
                 case Verb.Enter:
                 case Verb.Exit:
-                case Verb.AskAboutEvent:
                 case Verb.AskAboutPerson:
                 case Verb.AskAboutRecentEvents:
                 case Verb.Eat:

@@ -81,6 +81,19 @@ namespace InteractiveFiction.Model
 		}
 
 		/// <summary>
+		/// Instantiate a new VerbEvent with subject, verb, and direct object; the intensity stays 0.
+		/// </summary>
+		/// <param name="subject">The character of the event.</param>
+		/// <param name="verb">The verb the subject is ascribing to.</param>
+		/// <param name="directObject">The direct object with which the subject is interacting.</param>
+		public StoryEvent(Character subject, Verb verb, Character directObject)
+		{
+			_subject = subject;
+			_verb = verb;
+			_directObject = directObject;
+		}
+
+		/// <summary>
 		/// Instantiate a new VerbEvent with subject, verb, direct object, and intensity.
 		/// </summary>
 		/// <param name="subject">The character of the event.</param>

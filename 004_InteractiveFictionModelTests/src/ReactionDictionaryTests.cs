@@ -1,5 +1,7 @@
 namespace InteractiveFiction.Model.Tests
 {
+    using System;
+    using System.Linq;
     using Xunit;
 
     /// <summary>
@@ -51,7 +53,7 @@ namespace InteractiveFiction.Model.Tests
 
             // The death event names only the victim; the trailing 1 is passed the same way as in
             // the wounding test.
-            StoryEvent deathEvent = new StoryEvent(victim, Verb.DIE, 1);
+            StoryEvent deathEvent = new StoryEvent(victim, Verb.Die, 1);
 
             // Test: you die
             double joyChange1 = ReactionDictionary.ReactionToEvent(deathEvent, hatesGoodGuys).JoySadnessChange;
@@ -116,7 +118,7 @@ namespace InteractiveFiction.Model.Tests
 
             // Argument order puts the victim first and the attacker third, the reverse of what a
             // subject-verb-object reading might suggest.
-            StoryEvent attackEvent = new StoryEvent(victimGuy, Verb.WOUNDED, attackerGuy, 1);
+            StoryEvent attackEvent = new StoryEvent(victimGuy, Verb.Attack, attackerGuy, 1);
 
             double joyChange1 = ReactionDictionary.ReactionToEvent(attackEvent, hatesGoodGuys).JoySadnessChange;
             double angerChange1 = ReactionDictionary.ReactionToEvent(attackEvent, hatesGoodGuys).AngerFearChange;
@@ -150,6 +152,172 @@ namespace InteractiveFiction.Model.Tests
             double joyChange9 = ReactionDictionary.ReactionToEvent(attackEvent, hatesAllGuys2).JoySadnessChange;
             double angerChange9 = ReactionDictionary.ReactionToEvent(attackEvent, hatesAllGuys2).AngerFearChange;
             double friendChange9 = ReactionDictionary.ReactionToEvent(attackEvent, hatesAllGuys2).FriendshipChange[victimGuy];
+        }
+
+        private static Character Observer(double virtue, double friendshipWithTarget, Character target)
+        {
+            Character observer = new Character("Observer", false, new Personality(virtue, 0, 0, 0, 0, true, 0, 0));
+            observer.Personality.Friendship.Add(target, friendshipWithTarget);
+            return observer;
+        }
+
+        [Fact]
+        public void ReactionToEventAnswersEveryVerbItLists()
+        {
+            World world = GenerateWorld.DefaultWorld("Gerald");
+            Character perceiver = world.Characters["Mrs. Barclay"];
+            StoryEvent told = new StoryEvent(world.Characters["Doctor Bloom"], Verb.Attack, world.Characters["Servant"], 3);
+            Verb[] unlisted = { Verb.Wait, Verb.ProposeIssue, Verb.GoodResponse, Verb.EvilResponse, Verb.NoResponse, Verb.Aquit };
+
+            foreach (Verb verb in Enum.GetValues(typeof(Verb)))
+            {
+                StoryEvent storyEvent = new StoryEvent(world.Characters["Maria Von Reinburg"], verb, world.Characters["Mr. Barclay"], world.Characters["Colonol Katsup"], told, 5);
+                if (unlisted.Contains(verb))
+                    Assert.Equal("Unable to react to event. Verb type not found.", Assert.Throws<Exception>(() => ReactionDictionary.ReactionToEvent(storyEvent, perceiver)).Message);
+                else
+                    Assert.Same(storyEvent, ReactionDictionary.ReactionToEvent(storyEvent, perceiver)._storyEvent);
+            }
+        }
+
+        [Fact]
+        public void ReactionToEventFollowsItsRules()
+        {
+            World world = GenerateWorld.DefaultWorld("Gerald");
+            Character maria = world.Characters["Maria Von Reinburg"], barclay = world.Characters["Mr. Barclay"], wife = world.Characters["Mrs. Barclay"];
+
+            // An actor never judges its own act.
+            Assert.Throws<Exception>(() => ReactionDictionary.ReactionToEvent(new StoryEvent(maria, Verb.Insult, barclay, 5), maria));
+
+            // A death saddens a friend of the dead, and leaves one who dislikes them as much unmoved.
+            StoryEvent death = new StoryEvent(barclay, Verb.Die, 1);
+            Assert.True(ReactionDictionary.ReactionToEvent(death, Observer(0, 1, barclay)).JoySadnessChange < 0);
+            Assert.Equal(0, ReactionDictionary.ReactionToEvent(death, Observer(0, -1, barclay)).JoySadnessChange);
+
+            // An affront gives the offender the perceived power that the target loses.
+            EventReaction insult = ReactionDictionary.ReactionToEvent(new StoryEvent(maria, Verb.Insult, barclay, 2), wife);
+            Assert.Equal(4, insult.PerPowerChange[maria]);
+            Assert.Equal(-4, insult.PerPowerChange[barclay]);
+            Assert.True(insult.FriendshipChange[maria] < 0);
+            // An accusation costs the accused virtue instead.
+            EventReaction accusation = ReactionDictionary.ReactionToEvent(new StoryEvent(maria, Verb.AccuseOfMurder, barclay, wife, 1), wife);
+            Assert.Equal(-4, accusation.PerVirtueChange[barclay]);
+
+            // A compliment pleases only a friend of the one complimented.
+            StoryEvent compliment = new StoryEvent(maria, Verb.Compliment, barclay, 2);
+            Assert.True(ReactionDictionary.ReactionToEvent(compliment, wife).JoySadnessChange > 0);
+            Assert.Equal(0, ReactionDictionary.ReactionToEvent(compliment, world.Characters["Doctor Bloom"]).JoySadnessChange);
+
+            // A bribe wins a selfish onlooker's friendship and loses a virtuous one's.
+            StoryEvent bribe = new StoryEvent(maria, Verb.Bribe, barclay, 2);
+            Assert.True(ReactionDictionary.ReactionToEvent(bribe, Observer(-1, 0, barclay)).FriendshipChange[maria] > 0);
+            Assert.True(ReactionDictionary.ReactionToEvent(bribe, Observer(1, 0, barclay)).FriendshipChange[maria] < 0);
+
+            // A narration, or a question, about an unheard event makes the onlooker judge it first.
+            foreach (Verb telling in new[] { Verb.NarrateEvent, Verb.AskAboutEvent })
+            {
+                StoryEvent told = new StoryEvent(maria, Verb.Attack, barclay, 3);
+                ReactionDictionary.ReactionToEvent(new StoryEvent(world.Player, telling, wife, told, 5), wife);
+                Assert.True(wife.EventHistory.ContainsKey(told));
+            }
+
+            Assert.Equal(1, ReactionDictionary.Clamp(7, 0, 1));
+            Assert.Throws<Exception>(() => ReactionDictionary.Clamp(0.5, 1, 0));
+        }
+
+        [Fact]
+        public void ReactionSummariesPickTheStrongestChange()
+        {
+            Character a = new Character("A", false), b = new Character("B", false);
+            EventReaction reaction = new EventReaction(a, new StoryEvent(a, Verb.Wait, 0), 1);
+            Assert.Equal(Emotion.None, reaction.PrincipleEmotionFelt);
+            Assert.Equal(Perception.None, reaction.PrinciplePerceptionChanged);
+            Assert.Equal("Null", reaction.PrincipleCharacterRemembered.Name);
+
+            reaction.HealthChange = -1;
+            Assert.Equal(Emotion.Pain, reaction.PrincipleEmotionFelt);
+            reaction.JoySadnessChange = -3;
+            Assert.Equal(Emotion.Sadness, reaction.PrincipleEmotionFelt);
+            // Anger or fear wins a tie with joy or sadness, by its sign.
+            reaction.AngerFearChange = -3;
+            Assert.Equal(Emotion.Fear, reaction.PrincipleEmotionFelt);
+            reaction.AngerFearChange = 3;
+            Assert.Equal(Emotion.Anger, reaction.PrincipleEmotionFelt);
+
+            reaction.FriendshipChange.Add(a, 1);
+            reaction.PerPowerChange.Add(b, -2);
+            Assert.Equal(Perception.Weak, reaction.PrinciplePerceptionChanged);
+            Assert.Same(b, reaction.PrincipleCharacterRemembered);
+            // Virtue wins a tie.
+            reaction.PerVirtueChange.Add(a, -2);
+            Assert.Equal(Perception.Evil, reaction.PrinciplePerceptionChanged);
+            Assert.Same(a, reaction.PrincipleCharacterRemembered);
+
+            // Significance adds the sizes of the emotions and perceptions, not health, and fades
+            // as the reaction relaxes.
+            Assert.Equal(3 + 3 + 1 + 2 + 2, reaction.Significance);
+            reaction.Relax(0.5);
+            Assert.Equal(5.5, reaction.Significance);
+        }
+
+        [Fact]
+        public void PersonalityAppliesReactionsWithinItsBounds()
+        {
+            Character other = new Character("Other", false);
+            Personality personality = new Personality(0, 0, 0.5, -0.5, 0, false, 0, 0);
+            personality.Friendship.Add(other, 0);
+            personality.PerPower.Add(other, 0);
+            personality.PerVirtue.Add(other, 0.2);
+
+            EventReaction reaction = new EventReaction(other, new StoryEvent(other, Verb.Wait, 0), 1);
+            reaction.AngerFearChange = 0.2;
+            reaction.JoySadnessChange = 0.3;
+            reaction.FriendshipChange.Add(other, 5);
+            reaction.PerPowerChange.Add(other, -5);
+            personality.ApplyReaction(reaction);
+
+            // Temperament adds to a change, which is then held to its range.
+            Assert.Equal(0.7, personality.AngerFear, 10);
+            Assert.Equal(0.1, personality.JoySadness, 10);
+            Assert.Equal(1, personality.Friendship[other]);
+            Assert.Equal(-1, personality.PerPower[other]);
+            // A temperament cancels a change against it but never reverses it.
+            reaction.AngerFearChange = -0.2;
+            reaction.FriendshipChange.Clear();
+            reaction.PerPowerChange.Clear();
+            personality.ApplyReaction(reaction);
+            Assert.Equal(0.7, personality.AngerFear, 10);
+
+            Assert.Equal(0.2 - 1 + 2, personality.Regard(other), 10);
+            Assert.Equal(0.2 - 0.7, personality.GeneralEmotion, 10);
+            personality.Relax(0.9);
+            Assert.Equal(0.63, personality.AngerFear, 10);
+            Assert.Equal(1.1, personality.HealthyDead, 10);
+            personality.StartEmotional(-0.3, 0.5);
+            Assert.Equal(0.2, personality.GeneralEmotion, 10);
+            personality.Injure(3);
+            Assert.True(personality.Dead);
+            Assert.Throws<Exception>(() => personality.Clamp(0, 1, -1));
+        }
+
+        [Fact]
+        public void PersonalityTraitsAndGenerators()
+        {
+            Assert.Equal(Trait.Virtue, new Personality(0.5, -0.5, 0, 0, 0, true, 0, 0).DominantTrait());
+            Assert.Equal(Trait.Selfishness, new Personality(-1, 0.5, 0, 0, 0, true, 0, 0).DominantTrait());
+            Assert.Equal(Trait.Powerful, new Personality(-0.2, 0.5, 0, 0, 0, true, 0, 0).DominantTrait());
+            Assert.Equal(Trait.Weak, new Personality(0, -0.3, 0, 0, 0, true, 0, 0).DominantTrait());
+            Assert.Equal(Trait.None, new Personality(0, 0, 0, 0, 0, true, 0, 0).DominantTrait());
+
+            Random random = new Random(7);
+            for (int i = 0; i < 50; i++)
+            {
+                Personality generated = Personality.GenerateRandom(random);
+                Assert.InRange(generated.VirtueSelfishness, -0.999, 0.999);
+                Assert.InRange(generated.AccordPower, -0.999, 0.999);
+                Assert.True(generated.FitFeeble > 0);
+            }
+            Assert.Equal(Trait.Selfishness, Personality.Jaffar(random).DominantTrait());
+            Assert.Equal(Trait.Weak, Personality.Servent(random).DominantTrait());
         }
     }
 }

@@ -200,7 +200,7 @@ namespace Interpreter
             {
                 // Compliments are the only templates that depend on the gender of the direct
                 // object.
-                case Verb.ComplimentPerson:
+                case Verb.Compliment:
                     if (storyEvent._directObject.Personality.Gender)
                         return SelectTemplate(Sentences.ComplimentsToMale, storyEvent._intensity);
                     return SelectTemplate(Sentences.ComplimentsToFemale, storyEvent._intensity);
@@ -223,97 +223,97 @@ namespace Interpreter
                 case Verb.Die:
                     return SelectTemplate(Sentences.Die, storyEvent._intensity);
 
-                case Verb.DoBowAtPublicSpeech:
+                case Verb.Welcome:
                     return SelectTemplate(Sentences.Welcome, storyEvent._intensity);
 
-                case Verb.DoBowForMale:
+                case Verb.Bow:
                     return SelectTemplate(Sentences.Bow, storyEvent._intensity);
 
-                case Verb.DoCurseForFemale:
+                case Verb.Curtsy:
                     return SelectTemplate(Sentences.Curtsy, storyEvent._intensity);
 
-                case Verb.DoMentionChivalryReturn:
+                case Verb.Thanks:
                     return SelectTemplate(Sentences.Thanks, storyEvent._intensity);
 
-                case Verb.DoMentionChivalryToInferior:
+                case Verb.MoveAlong:
                     return SelectTemplate(Sentences.MoveAlong, storyEvent._intensity);
 
-                case Verb.FindRoomService:
+                case Verb.Serve:
                     return SelectTemplate(Sentences.DrawingRoomService, storyEvent._intensity);
 
-                case Verb.FindSustenance:
+                case Verb.Eat:
                     return SelectTemplate(Sentences.Eat, storyEvent._intensity);
 
-                case Verb.MoveIntoPlace:
+                case Verb.Enter:
                     return SelectTemplate(Sentences.Enter, storyEvent._intensity);
 
-                case Verb.MoveOutOfPlace:
+                case Verb.Exit:
                     return SelectTemplate(Sentences.Exit, storyEvent._intensity);
 
-                case Verb.RespondToEventWithAnger:
+                case Verb.ExpressAngerWithEvent:
                     return SelectTemplate(Sentences.ExpressAngerEvent, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithAnger:
+                case Verb.ExpressEnmityWithPerson:
                     return SelectTemplate(Sentences.ExpressEnmityWithPerson, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithEvil:
+                case Verb.ExpressEvilOfPerson:
                     return SelectTemplate(Sentences.ExpressEvilOfPerson, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithFear:
+                case Verb.ExpressFearWithEvent:
                     return SelectTemplate(Sentences.ExpressFearEvent, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithFriendship:
+                case Verb.ExpressFriendshipWithPerson:
                     return SelectTemplate(Sentences.ExpressFriendshipWithPerson, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithJoy:
+                case Verb.ExpressJoyWithEvent:
                     return SelectTemplate(Sentences.ExpressJoyEvent, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithNeutrality:
+                case Verb.ExpressNeutralityWithEvent:
                     return SelectTemplate(Sentences.ExpressNeutralityEvent, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithNeutralityPerson:
+                case Verb.ExpressNeutralityWithPerson:
                     return SelectTemplate(Sentences.ExpressNeutralityWithPerson, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithPower:
+                case Verb.ExpressPowerOfPerson:
                     return SelectTemplate(Sentences.ExpressPowerOfPerson, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithSadness:
+                case Verb.ExpressSadnessWithEvent:
                     return SelectTemplate(Sentences.ExpressSadnessWithEvent, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithVirtue:
+                case Verb.ExpressVirtueOfPerson:
                     return SelectTemplate(Sentences.ExpressVirtueOfPerson, storyEvent._intensity);
 
-                case Verb.RespondToPersonRudelyWithWeakness:
+                case Verb.ExpressWeaknessOfPerson:
                     return SelectTemplate(Sentences.ExpressWeaknessOfPerson, storyEvent._intensity);
 
-                case Verb.RespondToPerverseErrorWithFuror:
+                case Verb.Fume:
                     return SelectTemplate(Sentences.Fume, storyEvent._intensity);
 
-                case Verb.RespondToPoliteGossipByIgnoring:
+                case Verb.Ignore:
                     return SelectTemplate(Sentences.Ignore, storyEvent._intensity);
 
-                case Verb.RespondToPublicEmbarrassmentWithPublicHumiliation:
+                case Verb.Insult:
                     return SelectTemplate(Sentences.Insult, storyEvent._intensity);
 
-                case Verb.RespondToPublicErrorWithLament:
+                case Verb.Lament:
                     return SelectTemplate(Sentences.Lament, storyEvent._intensity);
 
-                case Verb.RespondToPublicErrorWithMocking:
+                case Verb.LaughAt:
                     return SelectTemplate(Sentences.LaughAt, storyEvent._intensity);
 
                 // Gossip returns the narration of the reported event directly instead of a
                 // template. EventToString still passes that narration through placeholder
                 // substitution.
-                case Verb.RespondToPublicGossipByGiossiping:
+                case Verb.NarrateEvent:
                     return Sentences.NarrateEvent(storyEvent._indirectObjectEvent, storyEvent._subject, storyEvent._directObject);
 
-                case Verb.RespondToPublicGossipByHardAttack:
+                case Verb.Quail:
                     return SelectTemplate(Sentences.Quail, storyEvent._intensity);
 
-                case Verb.RespondToPublicGossipByJoy:
+                case Verb.Rejoice:
                     return SelectTemplate(Sentences.Rejoice, storyEvent._intensity);
 
-                case Verb.RespondToRudenessInPublicWithHumiliation:
+                case Verb.Threaten:
                     return SelectTemplate(Sentences.Threaten, storyEvent._intensity);
 
                 case Verb.AccuseOfMurder:
@@ -325,7 +325,7 @@ namespace Interpreter
                 case Verb.ArgueAgainst:
                     return SelectTemplate(Sentences.ArgueAgainst, storyEvent._intensity);
 
-                case Verb.CallPolice:
+                case Verb.Convict:
                     return SelectTemplate(Sentences.CallPolice, storyEvent._intensity);
                 default:
                     return "ERROR IN SCRIPT.GETTEMPLATE!";

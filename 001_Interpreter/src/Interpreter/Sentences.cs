@@ -51,8 +51,7 @@ namespace Interpreter {
                                          "(Bows reverently)"};
             
         /// <summary>
-        /// With a single entry, every intensity from zero up to just below MaxIntensity maps to
-        /// index 0.
+        /// With a single entry, every intensity maps to index 0.
         /// </summary>
         public static string[] Die = { "(Falls dead)" };
             
@@ -169,7 +168,7 @@ namespace Interpreter {
             
         public static string[] ExpressEnmityWithPerson = { "characterpronoun and I have our differences.",
                                                              "I don't really like characterpronoun2.",
-                                                             "characterpronoun is a bad charactergender. "};
+                                                             "characterpronoun is a bad charactergender."};
             
         public static string[] ExpressNeutralityWithPerson = { "I don't really know characterpronoun2." };
             
@@ -189,10 +188,6 @@ namespace Interpreter {
                                             "(beats object with a poker)",
                                             "(impales object with knife)"};
             
-        /// <summary>
-        /// This array and the ArgueAgainst and AgreeWith arrays are not read by StringTemplate,
-        /// which uses DrawingRoomService for those verbs.
-        /// </summary>
         public static string[] AccuseOfMurder = { "I know who killed character! It was object!"};
         public static string[] ArgueAgainst = { "I don't believe you, object!", 
                                                   "Why should I believe that, object?", 
@@ -214,10 +209,9 @@ namespace Interpreter {
             // Index is the intensity's share of StoryEvent.MaxIntensity scaled to the array length
             // and truncated toward zero. Example: with 4 entries and MaxIntensity 10, intensity 6
             // gives (6/10)*4 = 2.4, so entry 2. Each entry covers an equal slice of the range, so
-            // order arrays from mildest to strongest. Intensity must stay below MaxIntensity: at
-            // exactly MaxIntensity the index equals Length and the lookup throws
-            // IndexOutOfRangeException, and a negative intensity also throws.
-            return array[(int)((intensity / StoryEvent.MaxIntensity) * (array.Length))];
+            // order arrays from mildest to strongest. MaxIntensity and above pick the last entry;
+            // a negative intensity throws.
+            return array[Math.Min((int)((intensity / StoryEvent.MaxIntensity) * (array.Length)), array.Length - 1)];
         }
         
         /// <summary>
@@ -247,12 +241,11 @@ namespace Interpreter {
                     case Verb.Bow: phrase = FindIndexOfVerb(Bow, storyEvent._intensity); break;
                     case Verb.Curtsy: phrase = FindIndexOfVerb(Curtsy, storyEvent._intensity); break;
                     case Verb.MoveAlong: phrase = FindIndexOfVerb(MoveAlong, storyEvent._intensity); break;
-                    case Verb.DrawingRoomService: phrase = FindIndexOfVerb(DrawingRoomService, storyEvent._intensity); break;
+                    case Verb.Serve: phrase = FindIndexOfVerb(DrawingRoomService, storyEvent._intensity); break;
                     case Verb.Attack: phrase = FindIndexOfVerb(Attack, storyEvent._intensity); break;
                     case Verb.Bribe: phrase = FindIndexOfVerb(Bribe, storyEvent._intensity); break;
-                    // Every compliment takes its line from the male list here. ComplimentsToFemale
-                    // is not selected anywhere in this method.
-                    case Verb.Compliment: phrase = FindIndexOfVerb(ComplimentsToMale, storyEvent._intensity); break;
+                    // The compliment lines follow the gender of the person complimented.
+                    case Verb.Compliment: phrase = FindIndexOfVerb(storyEvent._directObject.Personality.Gender ? ComplimentsToMale : ComplimentsToFemale, storyEvent._intensity); break;
                     case Verb.Ignore: phrase = FindIndexOfVerb(Ignore, storyEvent._intensity); break;
                     case Verb.Insult: phrase = FindIndexOfVerb(Insult, storyEvent._intensity); break;
                     case Verb.LaughAt: phrase = FindIndexOfVerb(LaughAt, storyEvent._intensity); break;
@@ -263,26 +256,23 @@ namespace Interpreter {
                     // Hearsay has no fixed lines of its own. The nested event is retold with the
                     // event's own subject as talker and its direct object as listener, so "I" and
                     // "you" in the result refer to them.
-                    case Verb.ExpressAsHearsay: phrase = NarrateEvent(storyEvent._indirectObjectEvent, storyEvent._subject, storyEvent._directObject); break;
-                    case Verb.ExpressAngerEvent: phrase = FindIndexOfVerb(ExpressAngerEvent, storyEvent._intensity); break;
-                    case Verb.ExpressJoyEvent: phrase = FindIndexOfVerb(ExpressJoyEvent, storyEvent._intensity); break;
-                    case Verb.ExpressSadnessWith: phrase = FindIndexOfVerb(ExpressSadnessWithEvent, storyEvent._intensity); break;
-                    case Verb.ExpressFearEvent: phrase = FindIndexOfVerb(ExpressFearEvent, storyEvent._intensity); break;
-                    case Verb.ExpressNeutrality: phrase = FindIndexOfVerb(ExpressNeutralityEvent, storyEvent._intensity); break;
-                    case Verb.ExpressEnmityWith: phrase = FindIndexOfVerb(ExpressEnmityWithPerson, storyEvent._intensity); break;
-                    case Verb.ExpressFriendshipWith: phrase = FindIndexOfVerb(ExpressFriendshipWithPerson, storyEvent._intensity); break;
-                    case Verb.ExpressVirtueOf: phrase = FindIndexOfVerb(ExpressVirtueOfPerson, storyEvent._intensity); break;
-                    case Verb.ExpressEvilOf: phrase = FindIndexOfVerb(ExpressEvilOfPerson, storyEvent._intensity); break;
-                    case Verb.ExpressPowerOf: phrase = FindIndexOfVerb(ExpressPowerOfPerson, storyEvent._intensity); break;
-                    case Verb.ExpressWeaknessOf: phrase = FindIndexOfVerb(ExpressWeaknessOfPerson, storyEvent._intensity); break;
-                    case Verb.ExpressNeutralityWith: phrase = FindIndexOfVerb(ExpressNeutralityWithPerson, storyEvent._intensity); break;
-                    // Arguing, agreeing and accusing take lines from DrawingRoomService, not from
-                    // the ArgueAgainst, AgreeWith and AccuseOfMurder arrays.
-                    case Verb.ArgueAgainst: phrase = FindIndexOfVerb(DrawingRoomService, storyEvent._intensity); break;
-                    case Verb.AgreeWith: phrase = FindIndexOfVerb(DrawingRoomService, storyEvent._intensity); break;
-                    case Verb.AccuseOfMurder: phrase = FindIndexOfVerb(DrawingRoomService, storyEvent._intensity); break;
-                    // ThankTo is handled in NarrateEvent but has no case here, so a ThankTo event
-                    // with no narrator lands on this throw.
+                    case Verb.NarrateEvent: phrase = NarrateEvent(storyEvent._indirectObjectEvent, storyEvent._subject, storyEvent._directObject); break;
+                    case Verb.ExpressAngerWithEvent: phrase = FindIndexOfVerb(ExpressAngerEvent, storyEvent._intensity); break;
+                    case Verb.ExpressJoyWithEvent: phrase = FindIndexOfVerb(ExpressJoyEvent, storyEvent._intensity); break;
+                    case Verb.ExpressSadnessWithEvent: phrase = FindIndexOfVerb(ExpressSadnessWithEvent, storyEvent._intensity); break;
+                    case Verb.ExpressFearWithEvent: phrase = FindIndexOfVerb(ExpressFearEvent, storyEvent._intensity); break;
+                    case Verb.ExpressNeutralityWithEvent: phrase = FindIndexOfVerb(ExpressNeutralityEvent, storyEvent._intensity); break;
+                    case Verb.ExpressEnmityWithPerson: phrase = FindIndexOfVerb(ExpressEnmityWithPerson, storyEvent._intensity); break;
+                    case Verb.ExpressFriendshipWithPerson: phrase = FindIndexOfVerb(ExpressFriendshipWithPerson, storyEvent._intensity); break;
+                    case Verb.ExpressVirtueOfPerson: phrase = FindIndexOfVerb(ExpressVirtueOfPerson, storyEvent._intensity); break;
+                    case Verb.ExpressEvilOfPerson: phrase = FindIndexOfVerb(ExpressEvilOfPerson, storyEvent._intensity); break;
+                    case Verb.ExpressPowerOfPerson: phrase = FindIndexOfVerb(ExpressPowerOfPerson, storyEvent._intensity); break;
+                    case Verb.ExpressWeaknessOfPerson: phrase = FindIndexOfVerb(ExpressWeaknessOfPerson, storyEvent._intensity); break;
+                    case Verb.ExpressNeutralityWithPerson: phrase = FindIndexOfVerb(ExpressNeutralityWithPerson, storyEvent._intensity); break;
+                    case Verb.ArgueAgainst: phrase = FindIndexOfVerb(ArgueAgainst, storyEvent._intensity); break;
+                    case Verb.AgreeWith: phrase = FindIndexOfVerb(AgreeWith, storyEvent._intensity); break;
+                    case Verb.AccuseOfMurder: phrase = FindIndexOfVerb(AccuseOfMurder, storyEvent._intensity); break;
+                    case Verb.Thanks: phrase = FindIndexOfVerb(Thanks, storyEvent._intensity); break;
                     default: throw new Exception("a verb type in Sentances.NarrateEvent() is not accounted for.");
                 }
             }
@@ -362,7 +352,7 @@ namespace Interpreter {
                 case Verb.Rejoice: return subject + " rejoiced";
                 case Verb.Lament: return subject + " lamented";
                 case Verb.MoveAlong: return subject + " asked the guests to move along.";
-                case Verb.DrawingRoomService: return subject + " served the guests.";
+                case Verb.Serve: return subject + " served the guests.";
                 case Verb.Attack: return subject + " attacked " + directObject;
                 case Verb.Bribe: return subject + " bribed " + directObject;
                 case Verb.Compliment: return subject + " complimented " + directObject;
@@ -373,7 +363,7 @@ namespace Interpreter {
                 case Verb.Welcome: return subject + " welcomed " + directObject;
                 case Verb.Bow: return subject + " bowed to " + directObject;
                 case Verb.Curtsy: return subject + " curtsied to " + directObject;
-                case Verb.ThankTo: return subject + " thanked " + directObject;
+                case Verb.Thanks: return subject + " thanked " + directObject;
                 // The nested event is rendered by calling StringTemplate with the same talker and
                 // listener, so it is also retold, and its pronouns point at the same two
                 // characters. A chain of events nested in each other recurses once per level. A
@@ -381,21 +371,21 @@ namespace Interpreter {
                 case Verb.AskAboutEvent: return subject + " asked " + directObject + " about when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
                 case Verb.AskAboutPerson: return subject + " asked " + directObject + " about " + indirectObject;
                 case Verb.AskAboutRecentEvents: return subject + " asked " + directObject + " about for news.";
-                case Verb.ExpressAsHearsay: return subject + " talked about when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
-                case Verb.ExpressAngerEvent: return subject + " fumed to " + directObject + " about when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
-                case Verb.ExpressJoyEvent: return subject + " rejoiced with " + directObject + " about when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
-                case Verb.ExpressSadnessWith: return subject + " told " + directObject + " about how sad it was when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
-                case Verb.ExpressFearEvent: return subject + " talked to " + directObject + " about how scary it was when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
-                case Verb.ExpressNeutrality: return subject + " told " + directObject + " that there was nothing significant about how " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
+                case Verb.NarrateEvent: return subject + " talked about when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
+                case Verb.ExpressAngerWithEvent: return subject + " fumed to " + directObject + " about when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
+                case Verb.ExpressJoyWithEvent: return subject + " rejoiced with " + directObject + " about when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
+                case Verb.ExpressSadnessWithEvent: return subject + " told " + directObject + " about how sad it was when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
+                case Verb.ExpressFearWithEvent: return subject + " talked to " + directObject + " about how scary it was when " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
+                case Verb.ExpressNeutralityWithEvent: return subject + " told " + directObject + " that there was nothing significant about how " + StringTemplate(storyEvent._indirectObjectEvent, talker, listener);
                 // pronounSubject is "NULL" when the event has no subject, and in that case subject
                 // is "NULL" as well.
-                case Verb.ExpressEnmityWith: return subject + " told " + directObject + " that " + pronounSubject + " doesn't like " + indirectObject;
-                case Verb.ExpressFriendshipWith: return subject + " told " + directObject + " that " + pronounSubject + " " + beVerb + " friends with " + indirectObject;
-                case Verb.ExpressVirtueOf: return subject + " told " + directObject + " that " + indirectObject + " " + beVerbPast + " a principled person";
-                case Verb.ExpressEvilOf: return subject + " told " + directObject + " that " + indirectObject + " " + beVerbPast + " evil";
-                case Verb.ExpressPowerOf: return subject + " told " + directObject + " that " + indirectObject + " " + beVerbPast + " dangerous";
-                case Verb.ExpressWeaknessOf: return subject + " told " + directObject + " that " + indirectObject + " " + beVerbPast + " weak";
-                case Verb.ExpressNeutralityWith: return subject + " told " + directObject + " that there was nothing special about " + indirectObject;
+                case Verb.ExpressEnmityWithPerson: return subject + " told " + directObject + " that " + pronounSubject + " doesn't like " + indirectObject;
+                case Verb.ExpressFriendshipWithPerson: return subject + " told " + directObject + " that " + pronounSubject + " " + beVerb + " friends with " + indirectObject;
+                case Verb.ExpressVirtueOfPerson: return subject + " told " + directObject + " that " + indirectObject + " " + beVerbPast + " a principled person";
+                case Verb.ExpressEvilOfPerson: return subject + " told " + directObject + " that " + indirectObject + " " + beVerbPast + " evil";
+                case Verb.ExpressPowerOfPerson: return subject + " told " + directObject + " that " + indirectObject + " " + beVerbPast + " dangerous";
+                case Verb.ExpressWeaknessOfPerson: return subject + " told " + directObject + " that " + indirectObject + " " + beVerbPast + " weak";
+                case Verb.ExpressNeutralityWithPerson: return subject + " told " + directObject + " that there was nothing special about " + indirectObject;
                 case Verb.AccuseOfMurder: return subject + " accused " + directObject + " of murdering " + indirectObject;
                 // Here pronounSubject refers back to the subject, not to the direct object, so the
                 // sentence says the subject reported its own words.
@@ -426,11 +416,11 @@ namespace Interpreter {
                 // Eat is the only irregular past form listed here. The others add -ed or use a
                 // fixed phrase.
                 case Verb.Eat: if (presentTense) { return "eats"; } else { return "ate"; }
-                case Verb.ExpressEnmityWith: if (presentTense) { return "expresses such enmity with"; } else { return "expressed such enmity with"; }
-                case Verb.ExpressEvilOf: if (presentTense) { return "talks so ill of"; } else { return "talked so ill of"; }
-                case Verb.ExpressFriendshipWith: if (presentTense) { return "expresses such friendship with"; } else { return "expressed such friendship with"; }
-                case Verb.ExpressNeutralityWith: if (presentTense) { return "expresses such little regard for"; } else { return "expressed such little regard for"; }
-                case Verb.ExpressVirtueOf: if (presentTense) { return "says so well of"; } else { return "said so well of"; }
+                case Verb.ExpressEnmityWithPerson: if (presentTense) { return "expresses such enmity with"; } else { return "expressed such enmity with"; }
+                case Verb.ExpressEvilOfPerson: if (presentTense) { return "talks so ill of"; } else { return "talked so ill of"; }
+                case Verb.ExpressFriendshipWithPerson: if (presentTense) { return "expresses such friendship with"; } else { return "expressed such friendship with"; }
+                case Verb.ExpressNeutralityWithPerson: if (presentTense) { return "expresses such little regard for"; } else { return "expressed such little regard for"; }
+                case Verb.ExpressVirtueOfPerson: if (presentTense) { return "says so well of"; } else { return "said so well of"; }
                 case Verb.Insult: if (presentTense) { return "insults"; } else { return "insulted"; }
                 case Verb.Threaten: if (presentTense) { return "threatens"; } else { return "threatened"; }
 
