@@ -73,7 +73,7 @@ while (true)
             if (game.SelectedIndirectObject is string)
             {
                 for (int i = 0; i < game.Script.Count; i++)
-                    Console.WriteLine((i + 1) + ". " + game.Script[i].WriteEvent);
+                    Console.WriteLine((i + 1) + ". " + game.Script[i].StoryEvent._subject.Name + ": " + game.Script[i].WriteEvent);
                 input = Ask("Line: ");
                 game.SelectedScriptLine = string.IsNullOrEmpty(input) ? null : game.Script[int.Parse(input) - 1];
             }

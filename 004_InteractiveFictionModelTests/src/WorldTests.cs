@@ -41,7 +41,7 @@ namespace InteractiveFiction.Model.Tests
         /// <summary>
         /// Starts the game as the game's screen does: the staff are on stage in the Foyer.
         /// </summary>
-        public static World StartGame()
+        private static World StartGame()
         {
             World world = GenerateWorld.DefaultWorld("Gerald");
             foreach (string name in new[] { "Mr. Barclay", "Mrs. Barclay", "Maid", "Servant" })
@@ -52,7 +52,7 @@ namespace InteractiveFiction.Model.Tests
         /// <summary>
         /// The player enters the current scene, waits until leaving is the only choice, and leaves.
         /// </summary>
-        public static void PlayScene(World world)
+        private static void PlayScene(World world)
         {
             world.Act(new StoryEvent(world.Player, Verb.Enter, 5));
             for (int turn = 0; turn < 40 && !world.ValidVerbs().SequenceEqual(new[] { Verb.Exit }); turn++)
