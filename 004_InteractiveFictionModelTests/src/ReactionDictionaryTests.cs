@@ -52,7 +52,7 @@ namespace InteractiveFiction.Model.Tests
             hatesAllGuys2.Personality.Friendship.Add(victim, 0);
 
             // The death event names only the victim; the trailing 1 is passed the same way as in
-            // the wounding test.
+            // the attack test.
             StoryEvent deathEvent = new StoryEvent(victim, Verb.Die, 1);
 
             // Test: you die
@@ -81,7 +81,7 @@ namespace InteractiveFiction.Model.Tests
 
             Character hatesGoodGuys = new Character("Baddy No Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
             hatesGoodGuys.Personality.Friendship.Add(attackerGuy, -1);
-            // The victim's PerPower entry is the same instance passed to the wounding event below.
+            // The victim's PerPower entry is the same instance passed to the Attack event below.
             hatesGoodGuys.Personality.PerPower.Add(victimGuy, 0);
 
             Character hatesBadGuys = new Character("Baddy Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
