@@ -101,7 +101,13 @@ namespace InteractiveFiction.UI.Tests
             game.SelectedDirectObject = game.World.Characters["Colonol Katsup"];
             Assert.Equal(new object[] { "Line..." }, game.IndirectObjects);
             game.SelectedIndirectObject = "Line...";
-            Assert.Equal("Indirect object is of an invalid type.", Assert.Throws<Exception>(() => game.ActCommand.Execute(null)).Message);
+            // With no line selected, the question is incomplete and does nothing.
+            int lines = game.Script.Count;
+            game.ActCommand.Execute(null);
+            Assert.Equal(lines, game.Script.Count);
+            game.SelectedVerb = Verb.AskAboutEvent;
+            game.SelectedDirectObject = game.World.Characters["Colonol Katsup"];
+            game.SelectedIndirectObject = "Line...";
             game.SelectedScriptLine = game.Script[0];
             game.ActCommand.Execute(null);
 

@@ -140,16 +140,16 @@ namespace InteractiveFiction.UI.ViewModels
             {
                 if (SelectedIndirectObject != null)
                 {
-                    // The indirect object's runtime type picks the StoryEvent overload; a string
-                    // with no selected script line, or any other type, falls through to the
-                    // exception.
+                    // The indirect object's runtime type picks the StoryEvent overload. A string
+                    // with no selected script line gives the event without its line, which the
+                    // world drops as incomplete; any other type falls through to the exception.
                     if (SelectedIndirectObject is Character)
                         return new StoryEvent(World.Player, SelectedVerb, SelectedDirectObject, SelectedIndirectObject as Character, Intensity);
                     else if (SelectedIndirectObject is Scene)
                         return new StoryEvent(World.Player, SelectedVerb, SelectedDirectObject, SelectedIndirectObject as Scene, Intensity);
                     else if (SelectedIndirectObject is string && SelectedScriptLine != null)
                         return new StoryEvent(World.Player, SelectedVerb, SelectedDirectObject, SelectedScriptLine.StoryEvent.ExtractEvent(), Intensity);
-                    else
+                    else if (!(SelectedIndirectObject is string))
                         throw new Exception("Indirect object is of an invalid type.");
                 }
                 return new StoryEvent(World.Player, SelectedVerb, SelectedDirectObject, Intensity);

@@ -446,10 +446,9 @@ namespace InteractiveFiction.Model
 
 			double intensityOfTargetMemory = 0.0;
 			StoryEvent eventOfTargetMemory = null;
-			// Finds a memory involving the person asked about. The bar starts at 0 and is compared
-			// with reactions' Significance, but is then raised to the chosen event's _intensity.
-			// Expressions about the person and narrations of them do not count when the person is
-			// only the direct object.
+			// Finds the most significant memory involving the person asked about. Expressions
+			// about the person and narrations of them do not count when the person is only the
+			// direct object.
 			foreach (KeyValuePair<StoryEvent, EventReaction> item in this.EventHistory)
 			{
 				if (item.Value.Significance > intensityOfTargetMemory)
@@ -457,7 +456,7 @@ namespace InteractiveFiction.Model
 					if (item.Key._subject == stimulus._indirectObjectCharacter || (item.Key._directObject == stimulus._indirectObjectCharacter && !ExpressionVerb(item.Key._verb) && item.Key._verb != Verb.NarrateEvent ) || item.Key._indirectObjectCharacter == stimulus._indirectObjectCharacter)
 					{
 						eventOfTargetMemory = item.Key;
-						intensityOfTargetMemory = eventOfTargetMemory._intensity;
+						intensityOfTargetMemory = item.Value.Significance;
 					}
 				}
 			}
@@ -564,12 +563,12 @@ namespace InteractiveFiction.Model
 			else if (EventHistory[maxEvent].PrincipleEmotionFelt == Emotion.Fear)
 				ret.Add(new StoryEvent(this, Verb.ExpressFearWithEvent, stimulus._subject, maxEvent, Math.Abs(EventHistory[maxEvent].AngerFearChange)));
 			else if (EventHistory[maxEvent].PrincipleEmotionFelt == Emotion.Joy)
-				ret.Add(new StoryEvent(this, Verb.ExpressJoyWithEvent, stimulus._subject, maxEvent, Math.Abs(EventHistory[maxEvent].AngerFearChange)));
+				ret.Add(new StoryEvent(this, Verb.ExpressJoyWithEvent, stimulus._subject, maxEvent, Math.Abs(EventHistory[maxEvent].JoySadnessChange)));
 			else
 				if (EventHistory[maxEvent].PrincipleEmotionFelt == Emotion.Sadness)
-				ret.Add(new StoryEvent(this, Verb.ExpressSadnessWithEvent, stimulus._subject, maxEvent, Math.Abs(EventHistory[maxEvent].AngerFearChange)));
+				ret.Add(new StoryEvent(this, Verb.ExpressSadnessWithEvent, stimulus._subject, maxEvent, Math.Abs(EventHistory[maxEvent].JoySadnessChange)));
 			else
-				ret.Add(new StoryEvent(this, Verb.ExpressNeutralityWithEvent, stimulus._subject, stimulus, Math.Abs(EventHistory[stimulus].AngerFearChange)));
+				ret.Add(new StoryEvent(this, Verb.ExpressNeutralityWithEvent, stimulus._subject, maxEvent, Math.Abs(EventHistory[maxEvent].AngerFearChange)));
 			return ret;
 		}
 
@@ -644,7 +643,7 @@ namespace InteractiveFiction.Model
 				ret.Add(new StoryEvent(this, Verb.Insult, stimulus._subject, 1));
 			else if (affrontAmusement < 0)
 				ret.Add(new StoryEvent(this, Verb.Ignore, stimulus._subject, affrontAmusement));
-			else if (Personality.PowerWeakness > Personality.PerPower[stimulus._subject])
+			else if (Personality.PowerWeakness >= Personality.PerPower[stimulus._subject])
 				ret.Add(new StoryEvent(this, Verb.Thanks, stimulus._subject, affrontAmusement));
 			else if (Personality.Gender)
 				ret.Add(new StoryEvent(this, Verb.Bow, stimulus._subject, affrontAmusement));

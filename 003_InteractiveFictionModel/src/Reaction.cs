@@ -211,9 +211,8 @@ namespace InteractiveFiction.Model
 		/// <param name="angerFear">Angry fear ±</param>
 		public void ChangeAngerFearReaction(double angerFear)
 		{
-			// Goes through the scaling setter, so the existing total is scaled again along with
-			// the addition.
-			AngerFearChange = AngerFearChange + angerFear;
+			// Only the addition is scaled; the stored total already is.
+			_angerFearChange = _angerFearChange + angerFear * _verbSignificance;
 		}
 
 		/// <summary>
@@ -222,7 +221,7 @@ namespace InteractiveFiction.Model
 		/// <param name="joySadness">Joy sadness ±</param>
 		public void ChangeJoySadnessReaction(double joySadness)
 		{
-			JoySadnessChange = JoySadnessChange + joySadness;
+			_joySadnessChange = _joySadnessChange + joySadness * _verbSignificance;
 		}
 
 		/// <summary>

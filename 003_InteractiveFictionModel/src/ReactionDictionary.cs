@@ -142,9 +142,7 @@ namespace InteractiveFiction.Model
                     if (!perceiver.EventHistory.ContainsKey(storyEvent._indirectObjectEvent))
                         perceiver.ThinkAboutEvent(storyEvent._indirectObjectEvent);
                     result.FriendshipChange.Add(storyEvent._subject, storyEvent._intensity * import * -perceiver.EventHistory[storyEvent._indirectObjectEvent].AngerFearChange);
-                    // This update leaves out import, unlike the anger case, so a fear remark moves
-                    // anger four times as far as an anger remark does.
-                    perceiver.EventHistory[storyEvent._indirectObjectEvent].ChangeAngerFearReaction(-storyEvent._intensity * HoldAboveZero(perceiver.Personality.Regard(storyEvent._subject)));
+                    perceiver.EventHistory[storyEvent._indirectObjectEvent].ChangeAngerFearReaction(-storyEvent._intensity * import * HoldAboveZero(perceiver.Personality.Regard(storyEvent._subject)));
                     return result;
                 case Verb.ExpressJoyWithEvent:
                     import = 0.5;
@@ -152,7 +150,7 @@ namespace InteractiveFiction.Model
                     if (!perceiver.EventHistory.ContainsKey(storyEvent._indirectObjectEvent))
                         perceiver.ThinkAboutEvent(storyEvent._indirectObjectEvent);
                     result.FriendshipChange.Add(storyEvent._subject, storyEvent._intensity * import * perceiver.EventHistory[storyEvent._indirectObjectEvent].JoySadnessChange);
-                    perceiver.EventHistory[storyEvent._indirectObjectEvent].ChangeJoySadnessReaction(storyEvent._intensity * HoldAboveZero(perceiver.Personality.Regard(storyEvent._subject)));
+                    perceiver.EventHistory[storyEvent._indirectObjectEvent].ChangeJoySadnessReaction(storyEvent._intensity * import * HoldAboveZero(perceiver.Personality.Regard(storyEvent._subject)));
                     return result;
                 case Verb.ExpressSadnessWithEvent:
                     import = 0.5;

@@ -460,7 +460,7 @@ namespace InteractiveFiction.Model
                     {
                         // If there are arguing with the accuser, the scene continues.
 
-                        Update(new StoryEvent(_world.Player, Verb.Wait, 0));
+                        resultList.AddRange(Update(new StoryEvent(_world.Player, Verb.Wait, 0)));
                         // The recursive round has already evaluated the issue, so the loop must
                         // stop here.
                         break;
@@ -508,7 +508,9 @@ namespace InteractiveFiction.Model
                         }
                         else
                         {
-                            // No conviction from the arguing, so things get back to normal.
+                            // No conviction from the arguing, so things get back to normal and the
+                            // argument is over.
+                            character.TimesAgreedOrDefended = 0;
                             List<StoryEvent> results = character.TriumphOverAccuser();
 
                             foreach (StoryEvent result in results)

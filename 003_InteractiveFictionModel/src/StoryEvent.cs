@@ -127,8 +127,7 @@ namespace InteractiveFiction.Model
 			_verb = verb;
 			_directObject = directObject;
 			_indirectObjectCharacter = indirectObject;
-			// No cap here, so intensity may be above MaxIntensity.
-			_intensity = Math.Abs (intensity);
+			_intensity = Math.Min (Math.Abs (intensity), MaxIntensity);
 		}
 
 		/// <summary>
@@ -145,7 +144,7 @@ namespace InteractiveFiction.Model
 			_verb = verb;
 			_directObject = directObject;
 			_indirectObjectEvent = storyEvent;
-			_intensity = Math.Abs (intensity);
+			_intensity = Math.Min (Math.Abs (intensity), MaxIntensity);
 		}
 
 		/// <summary>
@@ -162,7 +161,7 @@ namespace InteractiveFiction.Model
 			_verb = verb;
 			_directObject = directObject;
 			_indirectObjectScene = scene;
-			_intensity = Math.Abs (intensity);
+			_intensity = Math.Min (Math.Abs (intensity), MaxIntensity);
 		}
 
 		/// <summary>
@@ -181,7 +180,7 @@ namespace InteractiveFiction.Model
 			_directObject = directObject;
 			_indirectObjectEvent = indirectObjectevent;
 			_indirectObjectCharacter = indirectObjectcharacter;
-			_intensity = Math.Abs (intensity);
+			_intensity = Math.Min (Math.Abs (intensity), MaxIntensity);
 		}
 
 		/// <summary>

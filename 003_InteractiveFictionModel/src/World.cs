@@ -44,11 +44,11 @@ namespace InteractiveFiction.Model
 				return _currentScene;
 			}
 			private set{
-				// The handler fires before the field is assigned, so a subscriber reading
-				// CurrentScene still sees the scene being left.
+				// The field is assigned before the handler fires, so a subscriber reading
+				// CurrentScene sees the new scene.
+				_currentScene = value;
 				if(CurrentSceneChanged != null)
 					CurrentSceneChanged(this, new EventArgs());
-				_currentScene = value;
 			}
 		}
 

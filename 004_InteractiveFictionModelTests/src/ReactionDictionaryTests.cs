@@ -257,6 +257,15 @@ namespace InteractiveFiction.Model.Tests
             Assert.Equal(3 + 3 + 1 + 2 + 2, reaction.Significance);
             reaction.Relax(0.5);
             Assert.Equal(5.5, reaction.Significance);
+
+            // A later change adds its scaled amount to the total, which is not scaled again.
+            EventReaction weighted = new EventReaction(a, new StoryEvent(a, Verb.Wait, 0), 2);
+            weighted.ChangeAngerFearReaction(1);
+            weighted.ChangeAngerFearReaction(1);
+            weighted.ChangeJoySadnessReaction(-1);
+            weighted.ChangeJoySadnessReaction(-1);
+            Assert.Equal(4, weighted.AngerFearChange);
+            Assert.Equal(-4, weighted.JoySadnessChange);
         }
 
         [Fact]

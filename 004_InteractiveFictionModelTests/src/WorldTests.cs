@@ -95,8 +95,8 @@ namespace InteractiveFiction.Model.Tests
         public void LeavingMovesOnThroughTheScenes()
         {
             World world = StartGame();
-            List<string> titles = new List<string>();
-            world.CurrentSceneChanged += (s, e) => titles.Add(world.CurrentScene.Name);
+            List<SceneType> scenes = new List<SceneType>();
+            world.CurrentSceneChanged += (s, e) => scenes.Add(world.CurrentScene.Type);
 
             // Mr. Barclay welcomes each guest in turn, then moves everyone along.
             PlayScene(world);
@@ -118,8 +118,8 @@ namespace InteractiveFiction.Model.Tests
             Assert.True(world.Characters["Maria Von Reinburg"].Killer);
             Assert.Equal(Verb.AccuseOfMurder, world.ValidVerbs().First());
             Assert.Equal(new[] { world.Characters["Mr. Barclay"] }, world.ValidIndirectObjects(Verb.AccuseOfMurder, world.Characters["Maid"]));
-            // The subscriber reads the scene being left, which carries the next scene's title.
-            Assert.Equal(new[] { "The Drawing Room", "The Study" }, titles);
+            // The subscriber reads the scene being entered.
+            Assert.Equal(new[] { SceneType.DrawingRoom, SceneType.Study }, scenes);
         }
 
         [Theory]
@@ -142,6 +142,25 @@ namespace InteractiveFiction.Model.Tests
             Assert.Equal(new[] { Verb.Exit }, world.ValidVerbs());
             world.Act(new StoryEvent(world.Player, Verb.Exit, 5));
             Assert.Equal(ending, world.CurrentScene.Type);
+        }
+
+        [Fact]
+        public void AnAcquittalEndsTheArgument()
+        {
+            World world = StartGame();
+            PlayScene(world);
+            PlayScene(world);
+            world.Act(new StoryEvent(world.Player, Verb.Enter, 5));
+            Character bloom = world.Characters["Doctor Bloom"];
+            // Doctor Bloom's grief at the death, told aloud, wins most of the cast to his side.
+            world.Act(new StoryEvent(world.Player, Verb.AskAboutRecentEvents, bloom, 5));
+
+            List<StoryEvent> events = world.Act(new StoryEvent(world.Player, Verb.AccuseOfMurder, bloom, world.Characters["Mr. Barclay"], 5));
+
+            Assert.False(world.GameFinished);
+            Assert.Equal(new[] { Verb.ArgueAgainst, Verb.Thanks, Verb.Insult }, events.Where(e => e._subject == bloom).Select(e => e._verb));
+            // He triumphs once; the next turn goes on as usual.
+            Assert.DoesNotContain(world.Act(new StoryEvent(world.Player, Verb.Wait, 5)), e => e._subject == bloom);
         }
 
         [Fact]

@@ -19,12 +19,11 @@ namespace InteractiveFiction.Model
             }
             else
             {
-                // The choice between "a" and "an" looks only at the first letter, and "y" is
-                // counted as a vowel. "yard" gives "an yard", and "hour" gives "a hour". An empty
-                // or all-blank noun throws.
+                // The choice between "a" and "an" looks only at the first letter, so "hour" gives
+                // "a hour". An empty or all-blank noun throws.
                 char[] letters = noun.Trim().ToLower().ToCharArray();
 
-                if ((letters[0] == 'a' || letters[0] == 'e' || letters[0] == 'i' || letters[0] == 'o' || letters[0] == 'u' || letters[0] == 'y'))
+                if ((letters[0] == 'a' || letters[0] == 'e' || letters[0] == 'i' || letters[0] == 'o' || letters[0] == 'u'))
                 {
                     if(capitol)
                         return "An " + noun;
