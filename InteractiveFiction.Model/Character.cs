@@ -142,14 +142,14 @@ namespace InteractiveFiction.Model
 				return ret;
 			}
 
-			List<StoryEvent> _response;
+			List<StoryEvent> response;
 			// RespondTo reads EventHistory[stimulus] for several verbs, so each stimulus must
 			// already have passed through ThinkAboutEvent, or the lookup throws
 			// KeyNotFoundException.
-			foreach (StoryEvent stimuli in this.Stimuli)
+			foreach (StoryEvent stimulus in this.Stimuli)
 			{
-				_response = RespondTo(stimuli);
-				foreach (StoryEvent action in _response)
+				response = RespondTo(stimulus);
+				foreach (StoryEvent action in response)
 					ret.Add(action);
 			}
 			// Clearing after the loop makes each stimulus answered only once. Adding to Stimuli
@@ -337,30 +337,30 @@ namespace InteractiveFiction.Model
 					ret = bribeReturn;
 					break;
 				case Verb.Die:
-					List<StoryEvent> ab = new List<StoryEvent>();
+					List<StoryEvent> deathReturn = new List<StoryEvent>();
 					// Below -3 regard, a death is celebrated. Otherwise the lament grows with
 					// regard, sadness and virtue. HoldBelowZero keeps only sadness (negative
 					// JoySadness), so joy never lowers it. Example: regard 1, JoySadness -2,
 					// VirtueSelfishness .5 gives 4 + 1 + 2 + .5 = 7.5.
 					if (this.Personality.Regard(stimulus._subject) < -3)
-						ab.Add(new StoryEvent(this, Verb.Rejoice, stimulus._subject, 1));
+						deathReturn.Add(new StoryEvent(this, Verb.Rejoice, stimulus._subject, 1));
 					else
-						ab.Add(new StoryEvent(this, Verb.Lament, stimulus._subject, 4 + Personality.Regard(stimulus._subject) - HoldBelowZero(Personality.JoySadness) + Personality.VirtueSelfishness ));
-					ret = ab;
+						deathReturn.Add(new StoryEvent(this, Verb.Lament, stimulus._subject, 4 + Personality.Regard(stimulus._subject) - HoldBelowZero(Personality.JoySadness) + Personality.VirtueSelfishness ));
+					ret = deathReturn;
 					break;
 				case Verb.MoveAlong:
-					List<StoryEvent> sca = new List<StoryEvent>();
-					sca.Add(new StoryEvent(this, Verb.Exit, 0));
-					ret = sca;
+					List<StoryEvent> moveAlongReturn = new List<StoryEvent>();
+					moveAlongReturn.Add(new StoryEvent(this, Verb.Exit, 0));
+					ret = moveAlongReturn;
 					break;
 				case Verb.AccuseOfMurder:
-					List<StoryEvent> abte = new List<StoryEvent>();
+					List<StoryEvent> accusationReturn = new List<StoryEvent>();
 					// A close friend of the accused (friendship 1 or more) argues against the
 					// accusation at full strength, before any evidence is checked.
 					if (Personality.Friendship[stimulus._directObject] >= 1)
 					{
-						abte.Add(new StoryEvent(this, Verb.ArgueAgainst, stimulus._subject, stimulus, 10));
-						ret = abte;
+						accusationReturn.Add(new StoryEvent(this, Verb.ArgueAgainst, stimulus._subject, stimulus, 10));
+						ret = accusationReturn;
 						break;
 					}
 					// check for an observed attack by the accused on the victim
@@ -371,7 +371,7 @@ namespace InteractiveFiction.Model
 					{
 						if (item.Key._verb == Verb.Attack && item.Key._subject == stimulus._directObject && item.Key._directObject == stimulus._indirectObjectCharacter)
 						{
-							abte.Add(new StoryEvent(this, Verb.AgreeWith, stimulus._subject, stimulus, 10));
+							accusationReturn.Add(new StoryEvent(this, Verb.AgreeWith, stimulus._subject, stimulus, 10));
 							observed = true;
 							break;
 						}
@@ -383,11 +383,11 @@ namespace InteractiveFiction.Model
 						// zero or less argues against, passing the signed value as intensity.
 						double accuse = Personality.Regard(stimulus._subject) + Personality.PerVirtue[stimulus._subject] - Personality.Regard(stimulus._directObject) - Personality.PerVirtue[stimulus._directObject];
 						if (accuse > 0)
-							abte.Add(new StoryEvent(this, Verb.AgreeWith, stimulus._subject, stimulus, accuse));
+							accusationReturn.Add(new StoryEvent(this, Verb.AgreeWith, stimulus._subject, stimulus, accuse));
 						else
-							abte.Add(new StoryEvent(this, Verb.ArgueAgainst, stimulus._subject, stimulus, accuse));
+							accusationReturn.Add(new StoryEvent(this, Verb.ArgueAgainst, stimulus._subject, stimulus, accuse));
 					}
-					ret = abte;
+					ret = accusationReturn;
 					break;
 				default:
 					throw new Exception("A verb type was unaccounted for in Character.RespondTo()");
@@ -403,21 +403,21 @@ namespace InteractiveFiction.Model
 			// power of the asker, half joy, and twice virtue. Example: power 2, AngerFear 2,
 			// VirtueSelfishness -1, all else 0 gives -3 + 3 + 2 = 2. That is above 1 but not above
 			// 2, so the reply is Ignore.
-			double ascope = -3 + (Personality.PowerWeakness + Personality.AngerFear / 2) - 
+			double unwillingness = -3 + (Personality.PowerWeakness + Personality.AngerFear / 2) - 
 				(Personality.Friendship[stimulus._subject] + Personality.PerPower[stimulus._subject] +
 				Personality.JoySadness / 2 + (Personality.VirtueSelfishness * 2));
 			// A scornful laugh can be added before the Insult or Ignore below, so one reply may
 			// hold two events.
-			if (ascope > 1 && Personality.PowerWeakness > Personality.PerPower[stimulus._subject] + .5)
-				ret.Add(new StoryEvent(this, Verb.LaughAt, stimulus._subject, ascope));
-			if (ascope > 2)
+			if (unwillingness > 1 && Personality.PowerWeakness > Personality.PerPower[stimulus._subject] + .5)
+				ret.Add(new StoryEvent(this, Verb.LaughAt, stimulus._subject, unwillingness));
+			if (unwillingness > 2)
 			{
-				ret.Add(new StoryEvent(this, Verb.Insult, stimulus._subject, ascope));
+				ret.Add(new StoryEvent(this, Verb.Insult, stimulus._subject, unwillingness));
 				return ret;
 			}
-			else if (ascope > 1)
+			else if (unwillingness > 1)
 			{
-				ret.Add(new StoryEvent(this, Verb.Ignore, stimulus._subject, ascope));
+				ret.Add(new StoryEvent(this, Verb.Ignore, stimulus._subject, unwillingness));
 				return ret;
 			}
 
@@ -497,18 +497,18 @@ namespace InteractiveFiction.Model
 			if (stimulus._verb != Verb.AskAboutEvent)
 				throw new Exception(Name + " tried to respond to a question about a person without the proper stimulus storyEvent.");
 			List<StoryEvent> ret = new List<StoryEvent>();
-			double ascope = -3 + (Personality.PowerWeakness + Personality.AngerFear / 2) -
+			double unwillingness = -3 + (Personality.PowerWeakness + Personality.AngerFear / 2) -
 				(Personality.Friendship[stimulus._subject] + Personality.PerPower[stimulus._subject] + Personality.JoySadness / 2 + (Personality.VirtueSelfishness*2));
-			if (ascope > 1 && Personality.PowerWeakness > Personality.PerPower[stimulus._subject] + .5)
-				ret.Add(new StoryEvent(this, Verb.LaughAt, stimulus._subject, ascope));
-			if (ascope > 2)
+			if (unwillingness > 1 && Personality.PowerWeakness > Personality.PerPower[stimulus._subject] + .5)
+				ret.Add(new StoryEvent(this, Verb.LaughAt, stimulus._subject, unwillingness));
+			if (unwillingness > 2)
 			{
-				ret.Add(new StoryEvent(this, Verb.Insult, stimulus._subject, ascope));
+				ret.Add(new StoryEvent(this, Verb.Insult, stimulus._subject, unwillingness));
 				return ret;
 			}
-			else if (ascope > 1)
+			else if (unwillingness > 1)
 			{
-				ret.Add(new StoryEvent(this, Verb.Ignore, stimulus._subject, ascope));
+				ret.Add(new StoryEvent(this, Verb.Ignore, stimulus._subject, unwillingness));
 				return ret;
 			}
 			
@@ -529,18 +529,18 @@ namespace InteractiveFiction.Model
 		private List<StoryEvent> RespondToRecentEventsQuestion(StoryEvent stimulus)
 		{
 			List<StoryEvent> ret = new List<StoryEvent>();
-			double ascope = -3 + (Personality.PowerWeakness + Personality.AngerFear / 2) -
+			double unwillingness = -3 + (Personality.PowerWeakness + Personality.AngerFear / 2) -
 				(Personality.Friendship[stimulus._subject] + Personality.PerPower[stimulus._subject] + Personality.JoySadness / 2 + (Personality.VirtueSelfishness * 2));
-			if (ascope > 1 && Personality.PowerWeakness > Personality.PerPower[stimulus._subject] + .5)
-				ret.Add(new StoryEvent(this, Verb.LaughAt, stimulus._subject, ascope));
-			if (ascope > 2)
+			if (unwillingness > 1 && Personality.PowerWeakness > Personality.PerPower[stimulus._subject] + .5)
+				ret.Add(new StoryEvent(this, Verb.LaughAt, stimulus._subject, unwillingness));
+			if (unwillingness > 2)
 			{
-				ret.Add(new StoryEvent(this, Verb.Insult, stimulus._subject, ascope));
+				ret.Add(new StoryEvent(this, Verb.Insult, stimulus._subject, unwillingness));
 				return ret;
 			}
-			else if (ascope > 1)
+			else if (unwillingness > 1)
 			{
-				ret.Add(new StoryEvent(this, Verb.Ignore, stimulus._subject, ascope));
+				ret.Add(new StoryEvent(this, Verb.Ignore, stimulus._subject, unwillingness));
 				return ret;
 			}
 
@@ -638,17 +638,17 @@ namespace InteractiveFiction.Model
 			// Mood plus regard for the complimenter decides the reply. Below -2 draws an insult,
 			// below 0 is ignored, otherwise the reply is thanks, or a bow or curtsy to someone
 			// seen as more powerful.
-			double affrontAmusement = Personality.JoySadness + Personality.Regard(stimulus._subject);
-			if (affrontAmusement < -2)
+			double goodwill = Personality.JoySadness + Personality.Regard(stimulus._subject);
+			if (goodwill < -2)
 				ret.Add(new StoryEvent(this, Verb.Insult, stimulus._subject, 1));
-			else if (affrontAmusement < 0)
-				ret.Add(new StoryEvent(this, Verb.Ignore, stimulus._subject, affrontAmusement));
+			else if (goodwill < 0)
+				ret.Add(new StoryEvent(this, Verb.Ignore, stimulus._subject, goodwill));
 			else if (Personality.PowerWeakness >= Personality.PerPower[stimulus._subject])
-				ret.Add(new StoryEvent(this, Verb.Thanks, stimulus._subject, affrontAmusement));
+				ret.Add(new StoryEvent(this, Verb.Thanks, stimulus._subject, goodwill));
 			else if (Personality.Gender)
-				ret.Add(new StoryEvent(this, Verb.Bow, stimulus._subject, affrontAmusement));
+				ret.Add(new StoryEvent(this, Verb.Bow, stimulus._subject, goodwill));
 			else
-				ret.Add(new StoryEvent(this, Verb.Curtsy, stimulus._subject, affrontAmusement));
+				ret.Add(new StoryEvent(this, Verb.Curtsy, stimulus._subject, goodwill));
 			return ret;
 		}
 
@@ -767,18 +767,15 @@ namespace InteractiveFiction.Model
 		private List<StoryEvent> CombineActionLists(List<StoryEvent> actions1, List<StoryEvent> actions2)
 		{
 			List<StoryEvent> ret = new List<StoryEvent>();
-			StoryEvent temp;
 			foreach (StoryEvent action in actions1)
 			{
-				temp = action;
-				if (!ret.Contains(temp))
-					ret.Add(temp);
+				if (!ret.Contains(action))
+					ret.Add(action);
 			}
 			foreach (StoryEvent action in actions2)
 			{
-				temp = action;
-				if (!ret.Contains(temp))
-					ret.Add(temp);
+				if (!ret.Contains(action))
+					ret.Add(action);
 			}
 			return ret;
 		}
@@ -794,8 +791,8 @@ namespace InteractiveFiction.Model
 			if (ConvictedIndex > 0)
 				throw new Exception(Name + " tried to triumph over accusers when convictedIndex is greater than zero.");
 			List<StoryEvent> ret = new List<StoryEvent>();
-			Character trumphedOver = new Character("ERROR IN CHARACHTER.UPDATE() (accuser)", false);
-			Character trumphedUpon = new Character("ERROR IN CHARACHTER.UPDATE() (ally)", false);
+			Character accuser = new Character("ERROR IN CHARACHTER.UPDATE() (accuser)", false);
+			Character ally = new Character("ERROR IN CHARACHTER.UPDATE() (ally)", false);
 			// If several defences of this character are remembered, the last one in dictionary
 			// enumeration order decides the accuser and the ally. If there are none, the
 			// placeholder characters are thanked and insulted.
@@ -807,15 +804,15 @@ namespace InteractiveFiction.Model
 					{
 						if (memory.Key._indirectObjectEvent._directObject == this)
 						{
-							trumphedOver = memory.Key._directObject;
-							trumphedUpon = memory.Key._subject;
+							accuser = memory.Key._directObject;
+							ally = memory.Key._subject;
 						}
 					}
 				}
 			}
 
-			ret.Add(new StoryEvent(this, Verb.Thanks, trumphedUpon, 10));
-			ret.Add(new StoryEvent(this, Verb.Insult, trumphedOver, 10));
+			ret.Add(new StoryEvent(this, Verb.Thanks, ally, 10));
+			ret.Add(new StoryEvent(this, Verb.Insult, accuser, 10));
 			ConvictedIndex = 0;
 			return ret;
 		}

@@ -883,7 +883,7 @@ namespace InteractiveFiction.Model
             else
             {
                 // This stays true only when no guest still waits to be welcomed.
-                bool got_one = true;
+                bool everyoneWelcomed = true;
 
                 // Go through each guest, and if they havent been welcomed, one of them enters and is welcomed.
 
@@ -895,7 +895,7 @@ namespace InteractiveFiction.Model
                         // The welcome's intensity is Mr. Barclay's regard for the guest, so that
                         // guest needs entries in his regard dictionaries.
                         events.Add(new StoryEvent(_world.Characters["Mr. Barclay"], Verb.Welcome, entry.Value, _world.Characters["Mr. Barclay"].Personality.Regard(entry.Value)));
-                        got_one = false;
+                        everyoneWelcomed = false;
                         // Only one guest is welcomed per round, so arrivals are spread across
                         // rounds.
                         break;
@@ -904,7 +904,7 @@ namespace InteractiveFiction.Model
 
                 // If everyone has been welcomed, Mr. Barclay moves everyone along. If the player is alone with him, he leaves.
 
-                if (got_one)
+                if (everyoneWelcomed)
                 {
                     events.Add(new StoryEvent(_world.Characters["Mr. Barclay"], Verb.MoveAlong, 0));
                 }
