@@ -148,9 +148,7 @@ namespace InteractiveFiction.Model
 		/// <returns>The verbs list for valid Verbs.</returns>
 		public List<Verb> ValidVerbs()
 		{
-			ValidVerbs vv = new ValidVerbs ();
-			List<Verb> validVerbs = vv.GetVerbs (CurrentScene, Player);
-			return validVerbs;
+			return new ValidVerbs ().GetVerbs (CurrentScene, Player);
 		}
 
 		/// <summary>
@@ -160,9 +158,7 @@ namespace InteractiveFiction.Model
 		/// <param name="verb">The Verb to ask for its valid direct objects.</param>
 		public List<Character> ValidDirectObjects(Verb verb)
 		{
-			ValidDirectObjects vdo = new ValidDirectObjects ();
-			List<Character> validObjects = vdo.GetValidDirectObjects (verb, CurrentScene, Player);
-			return validObjects;
+			return new ValidDirectObjects ().GetValidDirectObjects (verb, CurrentScene, Player);
 		}
 
 		/// <summary>
@@ -176,23 +172,23 @@ namespace InteractiveFiction.Model
 			List<object> validObjects = new List<object> ();
 			// Characters come first; past and current scene events are added only for verbs that
 			// take an event.
-			validObjects.AddRange(vio.GetValidIndirectCharacterObjects(verb, CurrentScene, Player, directObject).Select(character => (object)character));
+			validObjects.AddRange(vio.GetValidIndirectCharacterObjects(verb, CurrentScene, Player, directObject));
 			if (SceneHistory != null && TakesEventIndirectObject (verb)) 
 			{
 				// Scenes are added in history order, so older events come before events of the
 				// current scene.
 				foreach(Scene scene in SceneHistory)
-					validObjects.AddRange(scene.Events.Select(storyEvent => (object)storyEvent));
+					validObjects.AddRange(scene.Events);
 			}
 			if (CurrentScene != null && TakesEventIndirectObject (verb))
-				validObjects.AddRange (CurrentScene.Events.Select (storyEvent => (object)storyEvent));
+				validObjects.AddRange (CurrentScene.Events);
 			return validObjects;
 		}
 
 		/// <summary>
 		/// All types of Verbs that take a StoryEvent as an indirect object.
 		/// </summary>
-		/// <returns>True if the Verb takes an austory event indirect object.</returns>
+		/// <returns>True if the Verb takes a story event indirect object.</returns>
 		/// <param name="verb">The Verb to check if takes a StoryEvent indirect object.</param>
 		private bool TakesEventIndirectObject(Verb verb)
 		{
@@ -243,8 +239,7 @@ namespace InteractiveFiction.Model
 				{
 				case SceneType.FoyerGreeting:
 					CurrentScene.Name = "The Drawing Room";
-					Scene greetingScene = new Scene (this, SceneType.DrawingRoom, "The Drawing Room");
-					return greetingScene;
+					return new Scene (this, SceneType.DrawingRoom, "The Drawing Room");
 				case SceneType.DrawingRoom:
 					CurrentScene.Name = "The Study";
 					Scene outsideChatter = new Scene (this, SceneType.Study, "The Study");

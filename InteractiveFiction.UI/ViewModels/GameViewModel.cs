@@ -168,7 +168,7 @@ namespace InteractiveFiction.UI.ViewModels
                 // false.
                 if (Script.Count == 0)
                     Script.Add(new ScriptLine(storyEvent, true, world));
-                else if ((object)Script.Last().StoryEvent._subject != (object)storyEvent._subject)
+                else if (Script.Last().StoryEvent._subject != storyEvent._subject)
                     Script.Add(new ScriptLine(storyEvent, true, world));
                 else
                     Script.Add(new ScriptLine(storyEvent, false, world));
