@@ -138,7 +138,7 @@ namespace InteractiveFiction.Model
 			if (Personality.HealthyDead <= 0)
 			{
 				if (!Dead)
-					ret.Add(new StoryEvent(this, Verb.Die, 10));
+					ret.Add(new StoryEvent(this, Verb.Die, StoryEvent.MaxIntensity));
 				return ret;
 			}
 
@@ -359,7 +359,7 @@ namespace InteractiveFiction.Model
 					// accusation at full strength, before any evidence is checked.
 					if (Personality.Friendship[stimulus._directObject] >= 1)
 					{
-						accusationReturn.Add(new StoryEvent(this, Verb.ArgueAgainst, stimulus._subject, stimulus, 10));
+						accusationReturn.Add(new StoryEvent(this, Verb.ArgueAgainst, stimulus._subject, stimulus, StoryEvent.MaxIntensity));
 						ret = accusationReturn;
 						break;
 					}
@@ -371,7 +371,7 @@ namespace InteractiveFiction.Model
 					{
 						if (item.Key._verb == Verb.Attack && item.Key._subject == stimulus._directObject && item.Key._directObject == stimulus._indirectObjectCharacter)
 						{
-							accusationReturn.Add(new StoryEvent(this, Verb.AgreeWith, stimulus._subject, stimulus, 10));
+							accusationReturn.Add(new StoryEvent(this, Verb.AgreeWith, stimulus._subject, stimulus, StoryEvent.MaxIntensity));
 							observed = true;
 							break;
 						}
@@ -811,8 +811,8 @@ namespace InteractiveFiction.Model
 				}
 			}
 
-			ret.Add(new StoryEvent(this, Verb.Thanks, ally, 10));
-			ret.Add(new StoryEvent(this, Verb.Insult, accuser, 10));
+			ret.Add(new StoryEvent(this, Verb.Thanks, ally, StoryEvent.MaxIntensity));
+			ret.Add(new StoryEvent(this, Verb.Insult, accuser, StoryEvent.MaxIntensity));
 			ConvictedIndex = 0;
 			return ret;
 		}

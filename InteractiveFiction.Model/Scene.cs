@@ -476,10 +476,10 @@ namespace InteractiveFiction.Model
                         if (character.ConvictedIndex > 0 && character.Killer)
                         {
                             // If they are the killer and the killer is convicted, the game ends.
-                            StoryEvent fume = new StoryEvent(character, Verb.Fume, 10);
-                            StoryEvent leave = new StoryEvent(character, Verb.Exit, 10);
+                            StoryEvent fume = new StoryEvent(character, Verb.Fume, StoryEvent.MaxIntensity);
+                            StoryEvent leave = new StoryEvent(character, Verb.Exit, StoryEvent.MaxIntensity);
                             // The convicting character is picked from whoever is still on stage.
-                            StoryEvent convict = new StoryEvent(SelectRandomOtherCharacter(character), Verb.Convict, character, 10);
+                            StoryEvent convict = new StoryEvent(SelectRandomOtherCharacter(character), Verb.Convict, character, StoryEvent.MaxIntensity);
 
                             CompleteAction(fume);
                             CompleteAction(leave);
@@ -495,8 +495,8 @@ namespace InteractiveFiction.Model
                         else if (character.ConvictedIndex > 0 && !character.Killer)
                         {
                             // If they are innocent, the player looses.
-                            StoryEvent lament = new StoryEvent(character, Verb.Lament, 10);
-                            StoryEvent convict = new StoryEvent(SelectRandomOtherCharacter(character), Verb.Convict, character, 10);
+                            StoryEvent lament = new StoryEvent(character, Verb.Lament, StoryEvent.MaxIntensity);
+                            StoryEvent convict = new StoryEvent(SelectRandomOtherCharacter(character), Verb.Convict, character, StoryEvent.MaxIntensity);
 
                             CompleteAction(lament);
                             CompleteAction(convict);
@@ -990,7 +990,7 @@ namespace InteractiveFiction.Model
 
             else if (rounds >= 12)
             {
-                events.Add(new StoryEvent(_world.Characters["Professor Squid"], Verb.MoveAlong, 10));
+                events.Add(new StoryEvent(_world.Characters["Professor Squid"], Verb.MoveAlong, StoryEvent.MaxIntensity));
             }
 
             // Carry out each event.

@@ -343,7 +343,7 @@ namespace Interpreter
 
             // Because the cast truncates, the last template is reached only at an intensity of
             // exactly 10 or more. An empty array throws here.
-            return possiblities[(int)((Clamp(intensity, 0.0, 10.0) / 10.0) * (possiblities.Length - 1))];
+            return possiblities[(int)((Clamp(intensity, 0.0, StoryEvent.MaxIntensity) / StoryEvent.MaxIntensity) * (possiblities.Length - 1))];
 
         }
 
