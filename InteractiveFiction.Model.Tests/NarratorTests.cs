@@ -5,7 +5,7 @@ namespace InteractiveFiction.Model.Tests
     using Xunit;
 
     /// <summary>
-    /// The narrator's jobs: Manuscript.EventToString, Sentences and Utils, on the default cast.
+    /// What the narrator does: Manuscript.EventToString, Sentences and Utils, on the default cast.
     /// </summary>
     public class NarratorTests
     {

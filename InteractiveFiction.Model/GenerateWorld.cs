@@ -14,7 +14,7 @@ namespace InteractiveFiction.Model
             World result = new World();
 
             // The Personality arguments are positional, so their order must match the Personality
-            // constructor, which is not shown here.
+            // constructor in Scene.cs.
             result.Characters.Add("Mr. Barclay", new Character("Mr. Barclay", false, new Personality(1, 1, 0, 1, 0.01, true, 1, 0.0)));
             result.Characters.Add("Mrs. Barclay", new Character("Mrs. Barclay", false, new Personality(0.5, 0.8, 0.5, -0.5, 0.5, false, -0.5, -0.5)));
             result.Characters.Add("Lady Bradbury", new Character("Lady Bradbury", true, new Personality(-0.5, 1, 1, 0.5, 0.5, false, -1, -1)));

@@ -61,7 +61,7 @@ namespace InteractiveFiction.Model
 		public double _intensity { get; private set; }
 
 		/// <summary>
-		/// Instantiate a new VerbEvent with subject, verb, and intensity.
+		/// Instantiate a new StoryEvent with subject, verb, and intensity.
 		/// </summary>
 		/// <param name="subject">The character of the event.</param>
 		/// <param name="verb">The verb the subject is ascribing to.</param>
@@ -81,7 +81,7 @@ namespace InteractiveFiction.Model
 		}
 
 		/// <summary>
-		/// Instantiate a new VerbEvent with subject, verb, and direct object; the intensity stays 0.
+		/// Instantiate a new StoryEvent with subject, verb, and direct object; the intensity stays 0.
 		/// </summary>
 		/// <param name="subject">The character of the event.</param>
 		/// <param name="verb">The verb the subject is ascribing to.</param>
@@ -94,7 +94,7 @@ namespace InteractiveFiction.Model
 		}
 
 		/// <summary>
-		/// Instantiate a new VerbEvent with subject, verb, direct object, and intensity.
+		/// Instantiate a new StoryEvent with subject, verb, direct object, and intensity.
 		/// </summary>
 		/// <param name="subject">The character of the event.</param>
 		/// <param name="verb">The verb the subject is ascribing to.</param>
@@ -114,7 +114,7 @@ namespace InteractiveFiction.Model
 		}
 
 		/// <summary>
-		/// Instantiate a new VerbEvent with subject, verb, direct object, indirectObject, and intensity.
+		/// Instantiate a new StoryEvent with subject, verb, direct object, indirectObject, and intensity.
 		/// </summary>
 		/// <param name="subject">The character of the event.</param>
 		/// <param name="verb">The verb the subject is ascribing to.</param>
@@ -131,7 +131,7 @@ namespace InteractiveFiction.Model
 		}
 
 		/// <summary>
-		/// Instantiate a new VerbEvent with subject, verb, direct object, indirect event, and intensity.
+		/// Instantiate a new StoryEvent with subject, verb, direct object, indirect event, and intensity.
 		/// </summary>
 		/// <param name="subject">The character of the event.</param>
 		/// <param name="verb">The verb the subject is ascribing to.</param>
@@ -148,7 +148,7 @@ namespace InteractiveFiction.Model
 		}
 
 		/// <summary>
-		/// Instantiate a new VerbEvent with subject, verb, direct object, indirect scene, and intensity.
+		/// Instantiate a new StoryEvent with subject, verb, direct object, indirect scene, and intensity.
 		/// </summary>
 		/// <param name="subject">The character of the event.</param>
 		/// <param name="verb">The verb the subject is ascribing to.</param>
@@ -165,7 +165,7 @@ namespace InteractiveFiction.Model
 		}
 
 		/// <summary>
-		/// Instantiate a new VerbEvent with subject, verb, direct object, indirect object character, indirect object event, and intensity.
+		/// Instantiate a new StoryEvent with subject, verb, direct object, indirect object character, indirect object event, and intensity.
 		/// </summary>
 		/// <param name="subject">The character of the event.</param>
 		/// <param name="verb">The verb the subject is ascribing to.</param>

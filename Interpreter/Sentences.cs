@@ -20,7 +20,7 @@ namespace Interpreter {
         /// In the line arrays, the word object stands for whoever the line is aimed at. In the
         /// person arrays, character, characteris, charactergender, characterpronoun and
         /// characterpronoun2 stand for the person being talked about. These words are replaced
-        /// elsewhere; nothing in this class replaces them.
+        /// by Manuscript; nothing in this class replaces them.
         /// </summary>
         public static string[] Welcome = { "Come in, object! I'm glad you've come.",
                                            "Welcome, object! It's good to see you!",
