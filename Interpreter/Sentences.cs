@@ -30,7 +30,7 @@ namespace Interpreter {
                                                "Hmm. Something doesn't feel right. Let's try to find our hosts."};
             
         /// <summary>
-        /// FindIndexOfVerb spreads intensity across the ten entries in order, so higher intensity
+        /// SelectLine spreads intensity across the ten entries in order, so higher intensity
         /// picks lines further down this list.
         /// </summary>
         public static string[] DrawingRoomService = { "Welcome, everyone. Please have a seat and enjoy one another's company.",
@@ -205,7 +205,7 @@ namespace Interpreter {
         public static string[] CallPolice = { "Hold objectpronoun2. I'll call the police." };
             #endregion
 
-        public static string FindIndexOfVerb(string[] array, double intensity) {
+        public static string SelectLine(string[] array, double intensity) {
             // Index is the intensity's share of StoryEvent.MaxIntensity scaled to the array length
             // and truncated toward zero. Example: with 4 entries and MaxIntensity 10, intensity 6
             // gives (6/10)*4 = 2.4, so entry 2. Each entry covers an equal slice of the range, so
@@ -229,50 +229,50 @@ namespace Interpreter {
                 phrase = NarrateEvent(storyEvent, narrator, narratee);
             } else {
                 switch (storyEvent._verb) {
-                    case Verb.Enter: phrase = FindIndexOfVerb(Enter, storyEvent._intensity); break;
-                    case Verb.Exit: phrase = FindIndexOfVerb(Exit, storyEvent._intensity); break;
-                    case Verb.Die: phrase = FindIndexOfVerb(Die, storyEvent._intensity); break;
-                    case Verb.Eat: phrase = FindIndexOfVerb(Eat, storyEvent._intensity); break;
-                    case Verb.Fume: phrase = FindIndexOfVerb(Fume, storyEvent._intensity); break;
-                    case Verb.Quail: phrase = FindIndexOfVerb(Quail, storyEvent._intensity); break;
-                    case Verb.Rejoice: phrase = FindIndexOfVerb(Rejoice, storyEvent._intensity); break;
-                    case Verb.Lament: phrase = FindIndexOfVerb(Lament, storyEvent._intensity); break;
-                    case Verb.Welcome: phrase = FindIndexOfVerb(Welcome, storyEvent._intensity); break;
-                    case Verb.Bow: phrase = FindIndexOfVerb(Bow, storyEvent._intensity); break;
-                    case Verb.Curtsy: phrase = FindIndexOfVerb(Curtsy, storyEvent._intensity); break;
-                    case Verb.MoveAlong: phrase = FindIndexOfVerb(MoveAlong, storyEvent._intensity); break;
-                    case Verb.Serve: phrase = FindIndexOfVerb(DrawingRoomService, storyEvent._intensity); break;
-                    case Verb.Attack: phrase = FindIndexOfVerb(Attack, storyEvent._intensity); break;
-                    case Verb.Bribe: phrase = FindIndexOfVerb(Bribe, storyEvent._intensity); break;
+                    case Verb.Enter: phrase = SelectLine(Enter, storyEvent._intensity); break;
+                    case Verb.Exit: phrase = SelectLine(Exit, storyEvent._intensity); break;
+                    case Verb.Die: phrase = SelectLine(Die, storyEvent._intensity); break;
+                    case Verb.Eat: phrase = SelectLine(Eat, storyEvent._intensity); break;
+                    case Verb.Fume: phrase = SelectLine(Fume, storyEvent._intensity); break;
+                    case Verb.Quail: phrase = SelectLine(Quail, storyEvent._intensity); break;
+                    case Verb.Rejoice: phrase = SelectLine(Rejoice, storyEvent._intensity); break;
+                    case Verb.Lament: phrase = SelectLine(Lament, storyEvent._intensity); break;
+                    case Verb.Welcome: phrase = SelectLine(Welcome, storyEvent._intensity); break;
+                    case Verb.Bow: phrase = SelectLine(Bow, storyEvent._intensity); break;
+                    case Verb.Curtsy: phrase = SelectLine(Curtsy, storyEvent._intensity); break;
+                    case Verb.MoveAlong: phrase = SelectLine(MoveAlong, storyEvent._intensity); break;
+                    case Verb.Serve: phrase = SelectLine(DrawingRoomService, storyEvent._intensity); break;
+                    case Verb.Attack: phrase = SelectLine(Attack, storyEvent._intensity); break;
+                    case Verb.Bribe: phrase = SelectLine(Bribe, storyEvent._intensity); break;
                     // The compliment lines follow the gender of the person complimented.
-                    case Verb.Compliment: phrase = FindIndexOfVerb(storyEvent._directObject.Personality.Gender ? ComplimentsToMale : ComplimentsToFemale, storyEvent._intensity); break;
-                    case Verb.Ignore: phrase = FindIndexOfVerb(Ignore, storyEvent._intensity); break;
-                    case Verb.Insult: phrase = FindIndexOfVerb(Insult, storyEvent._intensity); break;
-                    case Verb.LaughAt: phrase = FindIndexOfVerb(LaughAt, storyEvent._intensity); break;
-                    case Verb.Threaten: phrase = FindIndexOfVerb(Threaten, storyEvent._intensity); break;
-                    case Verb.AskAboutEvent: phrase = FindIndexOfVerb(AskAboutEvent, storyEvent._intensity); break;
-                    case Verb.AskAboutPerson: phrase = FindIndexOfVerb(AskAboutPerson, storyEvent._intensity); break;
-                    case Verb.AskAboutRecentEvents: phrase = FindIndexOfVerb(AskAboutRecentEvents, storyEvent._intensity); break;
+                    case Verb.Compliment: phrase = SelectLine(storyEvent._directObject.Personality.Gender ? ComplimentsToMale : ComplimentsToFemale, storyEvent._intensity); break;
+                    case Verb.Ignore: phrase = SelectLine(Ignore, storyEvent._intensity); break;
+                    case Verb.Insult: phrase = SelectLine(Insult, storyEvent._intensity); break;
+                    case Verb.LaughAt: phrase = SelectLine(LaughAt, storyEvent._intensity); break;
+                    case Verb.Threaten: phrase = SelectLine(Threaten, storyEvent._intensity); break;
+                    case Verb.AskAboutEvent: phrase = SelectLine(AskAboutEvent, storyEvent._intensity); break;
+                    case Verb.AskAboutPerson: phrase = SelectLine(AskAboutPerson, storyEvent._intensity); break;
+                    case Verb.AskAboutRecentEvents: phrase = SelectLine(AskAboutRecentEvents, storyEvent._intensity); break;
                     // Hearsay has no fixed lines of its own. The nested event is retold with the
                     // event's own subject as talker and its direct object as listener, so "I" and
                     // "you" in the result refer to them.
                     case Verb.NarrateEvent: phrase = NarrateEvent(storyEvent._indirectObjectEvent, storyEvent._subject, storyEvent._directObject); break;
-                    case Verb.ExpressAngerWithEvent: phrase = FindIndexOfVerb(ExpressAngerEvent, storyEvent._intensity); break;
-                    case Verb.ExpressJoyWithEvent: phrase = FindIndexOfVerb(ExpressJoyEvent, storyEvent._intensity); break;
-                    case Verb.ExpressSadnessWithEvent: phrase = FindIndexOfVerb(ExpressSadnessWithEvent, storyEvent._intensity); break;
-                    case Verb.ExpressFearWithEvent: phrase = FindIndexOfVerb(ExpressFearEvent, storyEvent._intensity); break;
-                    case Verb.ExpressNeutralityWithEvent: phrase = FindIndexOfVerb(ExpressNeutralityEvent, storyEvent._intensity); break;
-                    case Verb.ExpressEnmityWithPerson: phrase = FindIndexOfVerb(ExpressEnmityWithPerson, storyEvent._intensity); break;
-                    case Verb.ExpressFriendshipWithPerson: phrase = FindIndexOfVerb(ExpressFriendshipWithPerson, storyEvent._intensity); break;
-                    case Verb.ExpressVirtueOfPerson: phrase = FindIndexOfVerb(ExpressVirtueOfPerson, storyEvent._intensity); break;
-                    case Verb.ExpressEvilOfPerson: phrase = FindIndexOfVerb(ExpressEvilOfPerson, storyEvent._intensity); break;
-                    case Verb.ExpressPowerOfPerson: phrase = FindIndexOfVerb(ExpressPowerOfPerson, storyEvent._intensity); break;
-                    case Verb.ExpressWeaknessOfPerson: phrase = FindIndexOfVerb(ExpressWeaknessOfPerson, storyEvent._intensity); break;
-                    case Verb.ExpressNeutralityWithPerson: phrase = FindIndexOfVerb(ExpressNeutralityWithPerson, storyEvent._intensity); break;
-                    case Verb.ArgueAgainst: phrase = FindIndexOfVerb(ArgueAgainst, storyEvent._intensity); break;
-                    case Verb.AgreeWith: phrase = FindIndexOfVerb(AgreeWith, storyEvent._intensity); break;
-                    case Verb.AccuseOfMurder: phrase = FindIndexOfVerb(AccuseOfMurder, storyEvent._intensity); break;
-                    case Verb.Thanks: phrase = FindIndexOfVerb(Thanks, storyEvent._intensity); break;
+                    case Verb.ExpressAngerWithEvent: phrase = SelectLine(ExpressAngerEvent, storyEvent._intensity); break;
+                    case Verb.ExpressJoyWithEvent: phrase = SelectLine(ExpressJoyEvent, storyEvent._intensity); break;
+                    case Verb.ExpressSadnessWithEvent: phrase = SelectLine(ExpressSadnessWithEvent, storyEvent._intensity); break;
+                    case Verb.ExpressFearWithEvent: phrase = SelectLine(ExpressFearEvent, storyEvent._intensity); break;
+                    case Verb.ExpressNeutralityWithEvent: phrase = SelectLine(ExpressNeutralityEvent, storyEvent._intensity); break;
+                    case Verb.ExpressEnmityWithPerson: phrase = SelectLine(ExpressEnmityWithPerson, storyEvent._intensity); break;
+                    case Verb.ExpressFriendshipWithPerson: phrase = SelectLine(ExpressFriendshipWithPerson, storyEvent._intensity); break;
+                    case Verb.ExpressVirtueOfPerson: phrase = SelectLine(ExpressVirtueOfPerson, storyEvent._intensity); break;
+                    case Verb.ExpressEvilOfPerson: phrase = SelectLine(ExpressEvilOfPerson, storyEvent._intensity); break;
+                    case Verb.ExpressPowerOfPerson: phrase = SelectLine(ExpressPowerOfPerson, storyEvent._intensity); break;
+                    case Verb.ExpressWeaknessOfPerson: phrase = SelectLine(ExpressWeaknessOfPerson, storyEvent._intensity); break;
+                    case Verb.ExpressNeutralityWithPerson: phrase = SelectLine(ExpressNeutralityWithPerson, storyEvent._intensity); break;
+                    case Verb.ArgueAgainst: phrase = SelectLine(ArgueAgainst, storyEvent._intensity); break;
+                    case Verb.AgreeWith: phrase = SelectLine(AgreeWith, storyEvent._intensity); break;
+                    case Verb.AccuseOfMurder: phrase = SelectLine(AccuseOfMurder, storyEvent._intensity); break;
+                    case Verb.Thanks: phrase = SelectLine(Thanks, storyEvent._intensity); break;
                     default: throw new Exception("a verb type in Sentances.NarrateEvent() is not accounted for.");
                 }
             }
