@@ -21,52 +21,50 @@ namespace InteractiveFiction.Model.Tests
             Character victim = new Character("Dead guy", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
 
             // Set up a bunch of people who feel different ways towards the victim.
-            Character hatesGoodGuys = new Character("Baddy No Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
+            Character baddyNoLike = new Character("Baddy No Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
             // The Friendship entry is keyed by the victim instance itself, so the event must carry
             // this same object for the observer's feeling to apply.
-            hatesGoodGuys.Personality.Friendship.Add(victim, -1);
-            // Names here and below do not match the values: this observer leans -1 and likes the
-            // victim at 1; trust the constructor and Add arguments, not the variable names.
-            Character hatesBadGuys = new Character("Baddy Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
-            hatesBadGuys.Personality.Friendship.Add(victim, 1);
-            Character hatesBadGuys2 = new Character("Baddy No Care", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
+            baddyNoLike.Personality.Friendship.Add(victim, -1);
+            Character baddyLike = new Character("Baddy Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
+            baddyLike.Personality.Friendship.Add(victim, 1);
+            Character baddyNoCare = new Character("Baddy No Care", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
             // A friendship of zero is added explicitly rather than left out, so this case measures
             // an indifferent entry and not a missing key.
-            hatesBadGuys2.Personality.Friendship.Add(victim, 0);
+            baddyNoCare.Personality.Friendship.Add(victim, 0);
 
             // Leaning 1 with friendship -1: a positive leaning toward a disliked victim.
-            Character likesBadGuys = new Character("Goody No Like", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
-            likesBadGuys.Personality.Friendship.Add(victim, -1);
-            Character likesGoodGuys = new Character("Goody Like", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
-            likesGoodGuys.Personality.Friendship.Add(victim, 1);
-            Character likesGoodGuys2 = new Character("Goody No Care", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
-            likesGoodGuys2.Personality.Friendship.Add(victim, 0);
+            Character goodyNoLike = new Character("Goody No Like", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
+            goodyNoLike.Personality.Friendship.Add(victim, -1);
+            Character goodyLike = new Character("Goody Like", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
+            goodyLike.Personality.Friendship.Add(victim, 1);
+            Character goodyNoCare = new Character("Goody No Care", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
+            goodyNoCare.Personality.Friendship.Add(victim, 0);
 
             // Leaning 0 isolates friendship as the only input that differs among the last three
             // observers.
-            Character likesAllGuys = new Character("Neutral No Like", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
-            likesAllGuys.Personality.Friendship.Add(victim, -1);
-            Character hatesAllGuys = new Character("Neutral Like", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
-            hatesAllGuys.Personality.Friendship.Add(victim, 1);
-            Character hatesAllGuys2 = new Character("Neutral No Care", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
-            hatesAllGuys2.Personality.Friendship.Add(victim, 0);
+            Character neutralNoLike = new Character("Neutral No Like", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
+            neutralNoLike.Personality.Friendship.Add(victim, -1);
+            Character neutralLike = new Character("Neutral Like", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
+            neutralLike.Personality.Friendship.Add(victim, 1);
+            Character neutralNoCare = new Character("Neutral No Care", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
+            neutralNoCare.Personality.Friendship.Add(victim, 0);
 
             // The death event names only the victim; the trailing 1 is passed the same way as in
             // the attack test.
             StoryEvent deathEvent = new StoryEvent(victim, Verb.Die, 1);
 
             // Test: you die
-            double joyChange1 = ReactionDictionary.ReactionToEvent(deathEvent, hatesGoodGuys).JoySadnessChange;
+            double joyChange1 = ReactionDictionary.ReactionToEvent(deathEvent, baddyNoLike).JoySadnessChange;
             // ReactionToEvent is called once per observer, and each result is kept in its own
             // variable so the nine values can be compared side by side under a debugger.
-            double joyChange2 = ReactionDictionary.ReactionToEvent(deathEvent, hatesBadGuys).JoySadnessChange;
-            double joyChange3 = ReactionDictionary.ReactionToEvent(deathEvent, hatesBadGuys2).JoySadnessChange;
-            double joyChange4 = ReactionDictionary.ReactionToEvent(deathEvent, likesBadGuys).JoySadnessChange;
-            double joyChange5 = ReactionDictionary.ReactionToEvent(deathEvent, likesGoodGuys).JoySadnessChange;
-            double joyChange6 = ReactionDictionary.ReactionToEvent(deathEvent, likesGoodGuys2).JoySadnessChange;
-            double joyChange7 = ReactionDictionary.ReactionToEvent(deathEvent, likesAllGuys).JoySadnessChange;
-            double joyChange8 = ReactionDictionary.ReactionToEvent(deathEvent, hatesAllGuys).JoySadnessChange;
-            double joyChange9 = ReactionDictionary.ReactionToEvent(deathEvent, hatesAllGuys2).JoySadnessChange;
+            double joyChange2 = ReactionDictionary.ReactionToEvent(deathEvent, baddyLike).JoySadnessChange;
+            double joyChange3 = ReactionDictionary.ReactionToEvent(deathEvent, baddyNoCare).JoySadnessChange;
+            double joyChange4 = ReactionDictionary.ReactionToEvent(deathEvent, goodyNoLike).JoySadnessChange;
+            double joyChange5 = ReactionDictionary.ReactionToEvent(deathEvent, goodyLike).JoySadnessChange;
+            double joyChange6 = ReactionDictionary.ReactionToEvent(deathEvent, goodyNoCare).JoySadnessChange;
+            double joyChange7 = ReactionDictionary.ReactionToEvent(deathEvent, neutralNoLike).JoySadnessChange;
+            double joyChange8 = ReactionDictionary.ReactionToEvent(deathEvent, neutralLike).JoySadnessChange;
+            double joyChange9 = ReactionDictionary.ReactionToEvent(deathEvent, neutralNoCare).JoySadnessChange;
         }
 
         /// <summary>
@@ -79,79 +77,79 @@ namespace InteractiveFiction.Model.Tests
             Character attackerGuy = new Character("John", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
             Character victimGuy = new Character("Phil", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
 
-            Character hatesGoodGuys = new Character("Baddy No Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
-            hatesGoodGuys.Personality.Friendship.Add(attackerGuy, -1);
+            Character baddyNoLike = new Character("Baddy No Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
+            baddyNoLike.Personality.Friendship.Add(attackerGuy, -1);
             // The victim's PerPower entry is the same instance passed to the Attack event below.
-            hatesGoodGuys.Personality.PerPower.Add(victimGuy, 0);
+            baddyNoLike.Personality.PerPower.Add(victimGuy, 0);
 
-            Character hatesBadGuys = new Character("Baddy Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
-            hatesBadGuys.Personality.Friendship.Add(attackerGuy, 1);
-            hatesBadGuys.Personality.PerPower.Add(victimGuy, 0);
+            Character baddyLike = new Character("Baddy Like", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
+            baddyLike.Personality.Friendship.Add(attackerGuy, 1);
+            baddyLike.Personality.PerPower.Add(victimGuy, 0);
 
-            Character hatesBadGuys2 = new Character("Baddy No Care", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
-            hatesBadGuys2.Personality.Friendship.Add(attackerGuy, 0);
-            hatesBadGuys2.Personality.PerPower.Add(victimGuy, 0);
+            Character baddyNoCare = new Character("Baddy No Care", false, new Personality(-1, 0, 0, 0, 0, true, 0, 0));
+            baddyNoCare.Personality.Friendship.Add(attackerGuy, 0);
+            baddyNoCare.Personality.PerPower.Add(victimGuy, 0);
 
-            Character likesBadGuys = new Character("Goody No Like", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
-            likesBadGuys.Personality.Friendship.Add(attackerGuy, -1);
-            likesBadGuys.Personality.PerPower.Add(victimGuy, 0);
+            Character goodyNoLike = new Character("Goody No Like", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
+            goodyNoLike.Personality.Friendship.Add(attackerGuy, -1);
+            goodyNoLike.Personality.PerPower.Add(victimGuy, 0);
 
-            Character likesGoodGuys = new Character("Goody Like", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
-            likesGoodGuys.Personality.Friendship.Add(attackerGuy, 1);
-            likesGoodGuys.Personality.PerPower.Add(victimGuy, 0);
+            Character goodyLike = new Character("Goody Like", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
+            goodyLike.Personality.Friendship.Add(attackerGuy, 1);
+            goodyLike.Personality.PerPower.Add(victimGuy, 0);
 
-            Character likesGoodGuys2 = new Character("Goody No Care", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
-            likesGoodGuys2.Personality.Friendship.Add(attackerGuy, 0);
-            likesGoodGuys2.Personality.PerPower.Add(victimGuy, 0);
+            Character goodyNoCare = new Character("Goody No Care", false, new Personality(1, 0, 0, 0, 0, true, 0, 0));
+            goodyNoCare.Personality.Friendship.Add(attackerGuy, 0);
+            goodyNoCare.Personality.PerPower.Add(victimGuy, 0);
 
-            Character likesAllGuys = new Character("Neutral No Like", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
-            likesAllGuys.Personality.Friendship.Add(attackerGuy, -1);
-            likesAllGuys.Personality.PerPower.Add(victimGuy, 0);
+            Character neutralNoLike = new Character("Neutral No Like", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
+            neutralNoLike.Personality.Friendship.Add(attackerGuy, -1);
+            neutralNoLike.Personality.PerPower.Add(victimGuy, 0);
 
-            Character hatesAllGuys = new Character("Neutral Like", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
-            hatesAllGuys.Personality.Friendship.Add(attackerGuy, 1);
-            hatesAllGuys.Personality.PerPower.Add(victimGuy, 0);
+            Character neutralLike = new Character("Neutral Like", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
+            neutralLike.Personality.Friendship.Add(attackerGuy, 1);
+            neutralLike.Personality.PerPower.Add(victimGuy, 0);
 
-            Character hatesAllGuys2 = new Character("Neutral No Care", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
-            hatesAllGuys2.Personality.Friendship.Add(attackerGuy, 0);
-            hatesAllGuys2.Personality.PerPower.Add(victimGuy, 0);
+            Character neutralNoCare = new Character("Neutral No Care", false, new Personality(0, 0, 0, 0, 0, true, 0, 0));
+            neutralNoCare.Personality.Friendship.Add(attackerGuy, 0);
+            neutralNoCare.Personality.PerPower.Add(victimGuy, 0);
 
             // Argument order puts the victim first and the attacker third, the reverse of what a
             // subject-verb-object reading might suggest.
             StoryEvent attackEvent = new StoryEvent(victimGuy, Verb.Attack, attackerGuy, 1);
 
-            double joyChange1 = ReactionDictionary.ReactionToEvent(attackEvent, hatesGoodGuys).JoySadnessChange;
-            double angerChange1 = ReactionDictionary.ReactionToEvent(attackEvent, hatesGoodGuys).AngerFearChange;
+            double joyChange1 = ReactionDictionary.ReactionToEvent(attackEvent, baddyNoLike).JoySadnessChange;
+            double angerChange1 = ReactionDictionary.ReactionToEvent(attackEvent, baddyNoLike).AngerFearChange;
             // Indexing FriendshipChange by victimGuy throws KeyNotFoundException if the reaction
             // does not produce an entry for the victim.
-            double friendChange1 = ReactionDictionary.ReactionToEvent(attackEvent, hatesGoodGuys).FriendshipChange[victimGuy];
+            double friendChange1 = ReactionDictionary.ReactionToEvent(attackEvent, baddyNoLike).FriendshipChange[victimGuy];
             // Each property read calls ReactionToEvent again, so a reaction with side effects or
             // randomness could make joy, anger and friendship come from three different
             // evaluations.
-            double joyChange2 = ReactionDictionary.ReactionToEvent(attackEvent, hatesBadGuys).JoySadnessChange;
-            double angerChange2 = ReactionDictionary.ReactionToEvent(attackEvent, hatesBadGuys).AngerFearChange;
-            double friendChange2 = ReactionDictionary.ReactionToEvent(attackEvent, hatesBadGuys).FriendshipChange[victimGuy];
-            double joyChange3 = ReactionDictionary.ReactionToEvent(attackEvent, hatesBadGuys2).JoySadnessChange;
-            double angerChange3 = ReactionDictionary.ReactionToEvent(attackEvent, hatesBadGuys2).AngerFearChange;
-            double friendChange3 = ReactionDictionary.ReactionToEvent(attackEvent, hatesBadGuys2).FriendshipChange[victimGuy];
-            double joyChange4 = ReactionDictionary.ReactionToEvent(attackEvent, likesBadGuys).JoySadnessChange;
-            double angerChange4 = ReactionDictionary.ReactionToEvent(attackEvent, likesBadGuys).AngerFearChange;
-            double friendChange4 = ReactionDictionary.ReactionToEvent(attackEvent, likesBadGuys).FriendshipChange[victimGuy];
-            double joyChange5 = ReactionDictionary.ReactionToEvent(attackEvent, likesGoodGuys).JoySadnessChange;
-            double angerChange5 = ReactionDictionary.ReactionToEvent(attackEvent, likesGoodGuys).AngerFearChange;
-            double friendChange5 = ReactionDictionary.ReactionToEvent(attackEvent, likesGoodGuys).FriendshipChange[victimGuy];
-            double joyChange6 = ReactionDictionary.ReactionToEvent(attackEvent, likesGoodGuys2).JoySadnessChange;
-            double angerChange6 = ReactionDictionary.ReactionToEvent(attackEvent, likesGoodGuys2).AngerFearChange;
-            double friendChange6 = ReactionDictionary.ReactionToEvent(attackEvent, likesGoodGuys2).FriendshipChange[victimGuy];
-            double joyChange7 = ReactionDictionary.ReactionToEvent(attackEvent, likesAllGuys).JoySadnessChange;
-            double angerChange7 = ReactionDictionary.ReactionToEvent(attackEvent, likesAllGuys).AngerFearChange;
-            double friendChange7 = ReactionDictionary.ReactionToEvent(attackEvent, likesAllGuys).FriendshipChange[victimGuy];
-            double joyChange8 = ReactionDictionary.ReactionToEvent(attackEvent, hatesAllGuys).JoySadnessChange;
-            double angerChange8 = ReactionDictionary.ReactionToEvent(attackEvent, hatesAllGuys).AngerFearChange;
-            double friendChange8 = ReactionDictionary.ReactionToEvent(attackEvent, hatesAllGuys).FriendshipChange[victimGuy];            
-            double joyChange9 = ReactionDictionary.ReactionToEvent(attackEvent, hatesAllGuys2).JoySadnessChange;
-            double angerChange9 = ReactionDictionary.ReactionToEvent(attackEvent, hatesAllGuys2).AngerFearChange;
-            double friendChange9 = ReactionDictionary.ReactionToEvent(attackEvent, hatesAllGuys2).FriendshipChange[victimGuy];
+            double joyChange2 = ReactionDictionary.ReactionToEvent(attackEvent, baddyLike).JoySadnessChange;
+            double angerChange2 = ReactionDictionary.ReactionToEvent(attackEvent, baddyLike).AngerFearChange;
+            double friendChange2 = ReactionDictionary.ReactionToEvent(attackEvent, baddyLike).FriendshipChange[victimGuy];
+            double joyChange3 = ReactionDictionary.ReactionToEvent(attackEvent, baddyNoCare).JoySadnessChange;
+            double angerChange3 = ReactionDictionary.ReactionToEvent(attackEvent, baddyNoCare).AngerFearChange;
+            double friendChange3 = ReactionDictionary.ReactionToEvent(attackEvent, baddyNoCare).FriendshipChange[victimGuy];
+            double joyChange4 = ReactionDictionary.ReactionToEvent(attackEvent, goodyNoLike).JoySadnessChange;
+            double angerChange4 = ReactionDictionary.ReactionToEvent(attackEvent, goodyNoLike).AngerFearChange;
+            double friendChange4 = ReactionDictionary.ReactionToEvent(attackEvent, goodyNoLike).FriendshipChange[victimGuy];
+            double joyChange5 = ReactionDictionary.ReactionToEvent(attackEvent, goodyLike).JoySadnessChange;
+            double angerChange5 = ReactionDictionary.ReactionToEvent(attackEvent, goodyLike).AngerFearChange;
+            double friendChange5 = ReactionDictionary.ReactionToEvent(attackEvent, goodyLike).FriendshipChange[victimGuy];
+            double joyChange6 = ReactionDictionary.ReactionToEvent(attackEvent, goodyNoCare).JoySadnessChange;
+            double angerChange6 = ReactionDictionary.ReactionToEvent(attackEvent, goodyNoCare).AngerFearChange;
+            double friendChange6 = ReactionDictionary.ReactionToEvent(attackEvent, goodyNoCare).FriendshipChange[victimGuy];
+            double joyChange7 = ReactionDictionary.ReactionToEvent(attackEvent, neutralNoLike).JoySadnessChange;
+            double angerChange7 = ReactionDictionary.ReactionToEvent(attackEvent, neutralNoLike).AngerFearChange;
+            double friendChange7 = ReactionDictionary.ReactionToEvent(attackEvent, neutralNoLike).FriendshipChange[victimGuy];
+            double joyChange8 = ReactionDictionary.ReactionToEvent(attackEvent, neutralLike).JoySadnessChange;
+            double angerChange8 = ReactionDictionary.ReactionToEvent(attackEvent, neutralLike).AngerFearChange;
+            double friendChange8 = ReactionDictionary.ReactionToEvent(attackEvent, neutralLike).FriendshipChange[victimGuy];            
+            double joyChange9 = ReactionDictionary.ReactionToEvent(attackEvent, neutralNoCare).JoySadnessChange;
+            double angerChange9 = ReactionDictionary.ReactionToEvent(attackEvent, neutralNoCare).AngerFearChange;
+            double friendChange9 = ReactionDictionary.ReactionToEvent(attackEvent, neutralNoCare).FriendshipChange[victimGuy];
         }
 
         private static Character Observer(double virtue, double friendshipWithTarget, Character target)
